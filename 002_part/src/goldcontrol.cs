@@ -33,7 +33,7 @@ public class goldcontrol : MonoBehaviour {
 
     }
 
-    public void sumacoins(int counter,bool guardar){
+    public void sumacoins(int counter,bool guardar=true){
         // Reloads from storage before adding, so a display edited elsewhere does not drift.
         actual_coins = SaveLoadData.loadInt("gold",0);
         temp_coins = actual_coins;

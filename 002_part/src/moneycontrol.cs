@@ -31,7 +31,7 @@ public class moneycontrol : MonoBehaviour {
 
     }
 
-    public void sumacoins(int counter,bool guardar){
+    public void sumacoins(int counter,bool guardar=true){
         actual_coins = SaveLoadData.loadInt(variabletoload,0);
         temp_coins = actual_coins;
         actual_coins += counter;

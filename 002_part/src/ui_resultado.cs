@@ -88,7 +88,7 @@ public class ui_resultado : MonoBehaviour {
 		GameObject clone3 = Instantiate(Resources.Load("Prefabs/uiIAPurchases"),new Vector3(-412.6f,14.27f,86.14f) , Quaternion.identity) as GameObject;
 		var comodinbuy = clone3.GetComponent<DHStorekit>();
          if (comodinbuy)
-         	comodinbuy.pre_load_store(4);
+         	comodinbuy.pre_load_store(4, null);
 	}
 	private void go_video_reward() {
 		startFYBERSDK();

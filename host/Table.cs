@@ -20,6 +20,7 @@ public static partial class Table
 		Engine.Scenes[BootScene] = Intro;
 		foreach (string s in new[] { "main", "missions", "tienda", "improveweapon", "ServerMaps", "room", "room2", "room3", "room4", "room5" })
 			Engine.Scenes[s] = Empty;
+		Engine.Scenes["alfabeto"] = Alfabeto;
 		RegisterMissions();
 		RegisterMenus();
 		RegisterStore();
@@ -34,9 +35,19 @@ public static partial class Table
 	static partial void RegisterShop();
 	static partial void RegisterSocial();
 	static partial void RegisterLevels();
+	// What other areas add to the menu scene `main` before it wakes (called by its builder).
+	static partial void SocialInMain(GameObject root);
+	static partial void ShopInMain(GameObject root);
 
 	static void Empty()
 	{
+	}
+
+	/// <summary>The developers' font tool: opened with `load alfabeto`, it writes alfabeto.txt.</summary>
+	static void Alfabeto()
+	{
+		Add<CreateAlfabeto2TXT>(Obj("CreateAlfabeto2TXT"));
+		Done();
 	}
 
 	static void Intro()

@@ -20,10 +20,10 @@ namespace SponsorPay
 		public static bool testVideoAvailable;
 		bool offer;
 
-		public event BrandEngageRequestResponseReceivedHandler OnBrandEngageRequestResponseReceived;
-		public event BrandEngageRequestErrorReceivedHandler OnBrandEngageRequestErrorReceived;
-		public event NativeExceptionHandler OnNativeExceptionReceived;
-		public event BrandEngageResultHandler OnBrandEngageResultReceived;
+		public BrandEngageRequestResponseReceivedHandler OnBrandEngageRequestResponseReceived;
+		public BrandEngageRequestErrorReceivedHandler OnBrandEngageRequestErrorReceived;
+		public NativeExceptionHandler OnNativeExceptionReceived;
+		public BrandEngageResultHandler OnBrandEngageResultReceived;
 
 		public string Start(string appId, string userId, string securityToken)
 		{

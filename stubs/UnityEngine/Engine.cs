@@ -28,8 +28,6 @@ namespace UnityEngine
 
 		// Input for the next frame (cleared after it)
 		public static void SetTouches(params Touch[] touches) { Input.next_touches = touches; }
-		public static void SetMouse(Vector3 position, bool buttonDown) { Input.mousePosition = position; Input.next_mouse = buttonDown; }
-		public static void SetKey(KeyCode key, bool down) { if (down) Input.next_keys.Add(key); else Input.next_keys.Remove(key); }
 
 		public static void Run(float seconds)
 		{
@@ -44,7 +42,6 @@ namespace UnityEngine
 			{
 				Input.BeginFrame();
 				Time.deltaTime = FrameTime * Time.timeScale;
-				Time.unscaledDeltaTime = FrameTime;
 				Time.time += Time.deltaTime;
 				Time.timeSinceLevelLoad += Time.deltaTime;
 				Time.realtimeSinceStartup += FrameTime;
@@ -56,7 +53,6 @@ namespace UnityEngine
 						if (c is MonoBehaviour) live.Add((MonoBehaviour)c);
 				foreach (MonoBehaviour m in live)
 					if (Ready(m) && !m.started) { m.started = true; Call(m, "Start", null); }
-				Each(live, "FixedUpdate");
 				Each(live, "Update");
 				RunInvokes();
 				RunCoroutines(false);
@@ -100,6 +96,7 @@ namespace UnityEngine
 			Time.time = Time.timeSinceLevelLoad = Time.realtimeSinceStartup = Time.deltaTime = 0; Time.frameCount = 0; Time.timeScale = 1;
 			Application.loadedLevelName = ""; Application.loadedLevel = 0;
 			Input.Clear();
+			Screen.width = 1024; Screen.height = 768;
 			PlayerPrefs.data = null;
 			Random.seed = 0;
 		}
@@ -243,7 +240,7 @@ namespace UnityEngine
 			GameObject src = o as GameObject ?? (o is Component ? ((Component)o).go : null);
 			if (src == null)
 			{
-				Object copy = (Object)typeof(Object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, null);
+				Object copy = o.CloneRaw();
 				copy.name = o.name + "(Clone)";
 				return copy;
 			}
@@ -252,6 +249,7 @@ namespace UnityEngine
 			root.name = src.name + "(Clone)";
 			if (pos.HasValue) { root.transform.position = pos.Value; root.transform.rotation = rot; }
 			foreach (Object n in map.Values) if (n is Component) Remap(n, map);
+			if (building > 0) return map[o];
 			root.Walk(true, g => { g.template = false; objects.Add(g); });
 			if (root.activeInHierarchy) ActiveChanged(root, true);
 			return map[o];
@@ -263,7 +261,7 @@ namespace UnityEngine
 			map[s] = g;
 			foreach (Component c in s.comps)
 			{
-				Component n = (Component)typeof(Object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, null);
+				Component n = (Component)c.CloneRaw();
 				n.go = g; n.awoken = n.on_enabled = n.started = false;
 				n.CloneFrom(c);
 				g.comps.Add(n);
@@ -318,6 +316,7 @@ namespace UnityEngine
 		{
 			Coroutine c = new Coroutine { owner = owner, root = e, method = method };
 			if (e == null) return c;
+			if (!owner.go.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!"); c.done = true; return c; }
 			c.stack.Push(e);
 			coroutines.Add(c);
 			Step(c);
@@ -372,11 +371,10 @@ namespace UnityEngine
 		{
 			Action build;
 			if (!Scenes.TryGetValue(name, out build)) { Debug.LogError("Level '" + name + "' couldn't be loaded because it is not in the scene table."); return; }
-			List<GameObject> kept = new List<GameObject>();
 			foreach (GameObject g in objects.ToArray())
 			{
 				if (g.destroyed || g.transform._parent != null) continue;
-				if (g.keep) kept.Add(g); else DestroyNow(g);
+				if (!g.keep) DestroyNow(g);
 			}
 			destroys.RemoveAll(d => d.Key.destroyed);
 			Application.loadedLevelName = name;
@@ -388,10 +386,5 @@ namespace UnityEngine
 				if (!g.destroyed && g.activeInHierarchy) Send(g, "OnLevelWasLoaded", Application.loadedLevel);
 		}
 
-		internal static Type FindType(string name)
-		{
-			foreach (Type t in typeof(Engine).Assembly.GetTypes()) if (t.Name == name || t.FullName == name) return t;
-			return null;
-		}
 	}
 }

@@ -15,25 +15,15 @@ namespace UnityEngine
 		public int width = 2, height = 2;
 	}
 
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		internal Texture2D() { }
-		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-		public void Apply() { }
-	}
-
 	public class Material : Object
 	{
 		Dictionary<string, object> props = new Dictionary<string, object>();
 		public Shader shader;
-		public int renderQueue = 2000;
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { shader = source.shader; name = source.name; props = new Dictionary<string, object>(source.props); }
 		internal Material() { }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public bool HasProperty(string n) { return props.ContainsKey(n); }
 		public void SetColor(string n, Color c) { props[n] = c; }
 		public Color GetColor(string n) { object v; return props.TryGetValue(n, out v) && v is Color ? (Color)v : Color.white; }
 		public void SetFloat(string n, float f) { props[n] = f; }
@@ -49,10 +39,7 @@ namespace UnityEngine
 		public bool enabled { get { return _enabled; } set { _enabled = value; } }
 		internal override bool live_enabled { get { return _enabled; } }
 		internal override void CloneFrom(Component src) { own = false; }
-		public bool isVisible { get { return _enabled && gameObject.activeInHierarchy; } }
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 		public Material sharedMaterial { get { return mats.Length > 0 ? mats[0] : null; } set { mats = new Material[] { value }; own = false; } }
-		public Material[] sharedMaterials { get { return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); own = false; } }
 		public Material material
 		{
 			get { Own(); return mats[0]; }
@@ -106,8 +93,6 @@ namespace UnityEngine
 		public void Pause() { paused = true; }
 		public void PlayOneShot(AudioClip c) { }
 		public void PlayOneShot(AudioClip c, float volumeScale) { }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
 	}
 
 	public class AudioListener : Behaviour
@@ -117,14 +102,11 @@ namespace UnityEngine
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
 	public class AnimationClip : Object
 	{
 		public float length = 1f, frameRate = 30f;
 		public WrapMode wrapMode;
-		public bool legacy = true;
 	}
 
 	public class AnimationState : TrackedReference
@@ -147,7 +129,7 @@ namespace UnityEngine
 		List<AnimationState> states = new List<AnimationState>();
 		List<string> queue = new List<string>();
 		public AnimationClip clip;
-		public bool playAutomatically = true, animatePhysics;
+		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 
 		internal override void CloneFrom(Component src)
@@ -163,7 +145,6 @@ namespace UnityEngine
 		AnimationState Get(string name) { return states.Find(s => s.name == name); }
 		public AnimationState this[string name] { get { AnimationState s = Get(name); return s != null && !s.hidden ? s : null; } }
 		public IEnumerator GetEnumerator() { return states.FindAll(s => !s.hidden).GetEnumerator(); }
-		public int GetClipCount() { return states.FindAll(s => !s.hidden).Count; }
 
 		public void AddClip(AnimationClip c, string name)
 		{
@@ -171,7 +152,6 @@ namespace UnityEngine
 			states.Add(new AnimationState { owner = this, clip = c, name = name });
 			if (clip == null) clip = c;
 		}
-		public void RemoveClip(string name) { states.RemoveAll(s => s.name == name); }
 		// A clip never added answers as a blank 1-second clip so that scripts run.
 		public AnimationClip GetClip(string name)
 		{
@@ -182,8 +162,6 @@ namespace UnityEngine
 		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = Get(name); return s != null && s.enabled; }
 		public bool Play() { return clip != null && Play(clip.name); }
-		public bool Play(PlayMode mode) { return Play(); }
-		public bool Play(string name, PlayMode mode) { return Play(name); }
 		public bool Play(string name)
 		{
 			AnimationState st = Get(name);
@@ -199,22 +177,13 @@ namespace UnityEngine
 		}
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name); }
-		public void Blend(string name) { Blend(name, 1, 0.3f); }
-		public void Blend(string name, float targetWeight, float fadeLength) { AnimationState s = Get(name); if (s != null) { s.enabled = true; s.weight = targetWeight; } }
-		public AnimationState PlayQueued(string name) { return PlayQueued(name, QueueMode.CompleteOthers); }
-		public AnimationState PlayQueued(string name, QueueMode mode)
+		public AnimationState PlayQueued(string name)
 		{
-			if (mode == QueueMode.PlayNow || !isPlaying) Play(name); else queue.Add(name);
+			if (!isPlaying) Play(name); else queue.Add(name);
 			return Get(name);
 		}
-		public AnimationState PlayQueued(string name, QueueMode mode, PlayMode playMode) { return PlayQueued(name, mode); }
-		public AnimationState CrossFadeQueued(string name) { return PlayQueued(name); }
-		public AnimationState CrossFadeQueued(string name, float fadeLength, QueueMode mode) { return PlayQueued(name, mode); }
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } queue.Clear(); }
 		public void Stop(string name) { AnimationState s = Get(name); if (s != null) { s.enabled = false; s.time = 0; } }
-		public void Rewind() { foreach (AnimationState s in states) s.time = 0; }
-		public void Rewind(string name) { AnimationState s = Get(name); if (s != null) s.time = 0; }
 		public void Sample() { }
 
 		internal void Advance(float dt)
@@ -238,19 +207,12 @@ namespace UnityEngine
 		Dictionary<string, object> p = new Dictionary<string, object>();
 		internal override void CloneFrom(Component src) { p = new Dictionary<string, object>(p); }
 		public float speed = 1f;
-		public bool applyRootMotion;
 		public string state = "";
 		public void Play(string stateName) { state = stateName; }
 		public void Play(string stateName, int layer) { state = stateName; }
 		public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
-		public void CrossFade(string stateName, float transitionDuration) { state = stateName; }
 		public void SetTrigger(string n) { p[n] = true; }
-		public void ResetTrigger(string n) { p.Remove(n); }
 		public void SetBool(string n, bool v) { p[n] = v; }
-		public bool GetBool(string n) { object v; return p.TryGetValue(n, out v) && v is bool && (bool)v; }
 		public void SetFloat(string n, float v) { p[n] = v; }
-		public float GetFloat(string n) { object v; return p.TryGetValue(n, out v) && v is float ? (float)v : 0f; }
-		public void SetInteger(string n, int v) { p[n] = v; }
-		public int GetInteger(string n) { object v; return p.TryGetValue(n, out v) && v is int ? (int)v : 0; }
 	}
 }

@@ -14,9 +14,6 @@ namespace UnityEngine
 		List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		bool binary;
 		public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value)); content.Add(new StringContent(value ?? ""), name); }
-		public void AddField(string name, int value) { AddField(name, value.ToString()); }
-		public void AddBinaryData(string name, byte[] data) { AddBinaryData(name, data, name + ".dat", "application/octet-stream"); }
-		public void AddBinaryData(string name, byte[] data, string fileName) { AddBinaryData(name, data, fileName, "application/octet-stream"); }
 		public void AddBinaryData(string name, byte[] data, string fileName, string mimeType)
 		{
 			binary = true;
@@ -36,12 +33,9 @@ namespace UnityEngine
 		string err;
 		byte[] result;
 		public string url { get; private set; }
-		public Dictionary<string, string> responseHeaders = new Dictionary<string, string>();
 
 		public WWW(string url) { Start(url, null); }
 		public WWW(string url, WWWForm form) { Start(url, form.Content); }
-		public WWW(string url, byte[] postData) { Start(url, postData == null ? null : new ByteArrayContent(postData)); }
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 
 		void Start(string u, HttpContent body)
 		{
@@ -53,7 +47,6 @@ namespace UnityEngine
 					if (u.StartsWith("file://")) { result = File.ReadAllBytes(new Uri(u).LocalPath); return; }
 					HttpResponseMessage r = body == null ? await http.GetAsync(u, cancel.Token) : await http.PostAsync(u, body, cancel.Token);
 					result = await r.Content.ReadAsByteArrayAsync();
-					foreach (var h in r.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
 					if (!r.IsSuccessStatusCode) err = (int)r.StatusCode + " " + r.ReasonPhrase;
 				}
 				catch (Exception e) { err = e.Message; }
@@ -67,11 +60,9 @@ namespace UnityEngine
 		public string error { get { return done ? err : null; } }
 		public byte[] bytes { get { return done && result != null ? result : new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
 		public AssetBundle assetBundle { get { return done && err == null ? AssetBundle.FromBytes(bytes) : null; } }
 		public void Dispose() { cancel.Cancel(); }
 
 		public static string EscapeURL(string s) { return System.Net.WebUtility.UrlEncode(s); }
-		public static string UnEscapeURL(string s) { return System.Net.WebUtility.UrlDecode(s); }
 	}
 }

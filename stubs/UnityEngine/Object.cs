@@ -6,14 +6,13 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
 
 	public class Object
 	{
 		string _name = "";
 		internal bool destroyed;
-		public HideFlags hideFlags;
 		public virtual string name { get { return _name; } set { _name = value; } }
+		internal Object CloneRaw() { return (Object)MemberwiseClone(); }
 		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : (o == null && !this); }
@@ -31,7 +30,6 @@ namespace UnityEngine
 		public static void Destroy(Object o) { Engine.QueueDestroy(o, 0); }
 		public static void Destroy(Object o, float t) { Engine.QueueDestroy(o, t); }
 		public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
-		public static void DestroyObject(Object o) { Destroy(o); }
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject g = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
@@ -83,7 +81,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return self_active; } }
 		public bool activeInHierarchy { get { return self_active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public bool isStatic;
 		public void SetActive(bool v)
 		{
 			if (self_active == v) return;
@@ -91,17 +88,9 @@ namespace UnityEngine
 			self_active = v;
 			if (was != activeInHierarchy) Engine.ActiveChanged(this, !was);
 		}
-		public void SetActiveRecursively(bool v) { foreach (Transform t in GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(v); }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component AddComponent(Type t)
 		{
-			foreach (object a in t.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				RequireComponent r = (RequireComponent)a;
-				foreach (Type rt in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (rt != null && GetComponent(rt) == null) AddComponent(rt);
-			}
 			Component c = (Component)Activator.CreateInstance(t, true);
 			c.go = this;
 			comps.Add(c);
@@ -109,7 +98,6 @@ namespace UnityEngine
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string className) { return AddComponent(Engine.FindType(className)); }
 
 		public Component GetComponent(Type t) { foreach (Component c in comps) if (t.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
@@ -138,12 +126,6 @@ namespace UnityEngine
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c); }
-		public Component GetComponentInParent(Type t)
-		{
-			for (Transform p = transform; p != null; p = p.parent) { Component c = p.gameObject.GetComponent(t); if (c != null) return c; }
-			return null;
-		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
 		public void SendMessage(string m) { SendMessage(m, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string m, object v) { SendMessage(m, v, SendMessageOptions.RequireReceiver); }
@@ -162,22 +144,12 @@ namespace UnityEngine
 			Walk(false, g => got |= Engine.Send(g, m, v));
 			if (!got && o == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + m + " has no receiver!");
 		}
-		public void SendMessageUpwards(string m) { SendMessageUpwards(m, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string m, object v) { SendMessageUpwards(m, v, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string m, SendMessageOptions o) { SendMessageUpwards(m, null, o); }
-		public void SendMessageUpwards(string m, object v, SendMessageOptions o)
-		{
-			bool got = false;
-			for (Transform p = transform; p != null; p = p.parent) if (p.gameObject.activeInHierarchy) got |= Engine.Send(p.gameObject, m, v);
-			if (!got && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + m + " has no receiver!");
-		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public static GameObject Find(string path)
 		{
@@ -191,12 +163,6 @@ namespace UnityEngine
 				if (ok && (!rooted || t.parent == null)) return g;
 			}
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { GameObject[] a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.objects.FindAll(g => !g.destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
 		}
 	}
 
@@ -212,7 +178,6 @@ namespace UnityEngine
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) { return go.tag == t; }
 		public Component GetComponent(Type t) { return go.GetComponent(t); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(string t) { return go.GetComponent(t); }
@@ -223,7 +188,6 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return go.GetComponentsInChildren(t, includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 		public void SendMessage(string m) { go.SendMessage(m); }
 		public void SendMessage(string m, object v) { go.SendMessage(m, v); }
 		public void SendMessage(string m, SendMessageOptions o) { go.SendMessage(m, o); }
@@ -232,15 +196,11 @@ namespace UnityEngine
 		public void BroadcastMessage(string m, object v) { go.BroadcastMessage(m, v); }
 		public void BroadcastMessage(string m, SendMessageOptions o) { go.BroadcastMessage(m, o); }
 		public void BroadcastMessage(string m, object v, SendMessageOptions o) { go.BroadcastMessage(m, v, o); }
-		public void SendMessageUpwards(string m) { go.SendMessageUpwards(m); }
-		public void SendMessageUpwards(string m, object v) { go.SendMessageUpwards(m, v); }
-		public void SendMessageUpwards(string m, SendMessageOptions o) { go.SendMessageUpwards(m, o); }
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
 		public Animation animation { get { return go.animation; } }
 		public AudioSource audio { get { return go.audio; } }
 		public Camera camera { get { return go.camera; } }
-		public Rigidbody rigidbody { get { return go.rigidbody; } }
 	}
 
 	public class Behaviour : Component
@@ -270,11 +230,8 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.mb == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.mb == this && i.name == methodName); }
-		public bool IsInvoking() { return Engine.invokes.Exists(i => i.mb == this); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.mb == this && i.name == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
@@ -307,7 +264,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class TrackedReference
 	{
@@ -315,18 +271,4 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public Type m_Type0, m_Type1, m_Type2;
-		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
-		public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
-	}
 }

@@ -19,8 +19,6 @@ namespace UnityEngine
 			if (i < 0 && names.Count < 32) { names.Add(n); i = names.Count - 1; }
 			return i;
 		}
-		public static string LayerToName(int l) { return l >= 0 && l < names.Count ? names[l] : ""; }
-		public static int GetMask(params string[] n) { int r = 0; foreach (string s in n) { int l = NameToLayer(s); if (l >= 0) r |= 1 << l; } return r; }
 	}
 
 	public struct RaycastHit
@@ -29,7 +27,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider ? collider.GetComponent<Rigidbody>() : null; } }
 	}
 
 	public class Collider : Component
@@ -102,19 +99,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class Rigidbody : Component
-	{
-		public bool isKinematic, useGravity = true;
-		public Vector3 velocity;
-		public float mass = 1;
-	}
-
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = -1;
 
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			List<RaycastHit> r = new List<RaycastHit>();
 			foreach (GameObject g in Engine.objects.ToArray())
@@ -129,10 +118,6 @@ namespace UnityEngine
 			}
 			r.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return r.ToArray();
-		}
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			return RaycastAll(new Ray(origin, direction), distance, layerMask);
 		}
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
@@ -154,30 +139,15 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
 		public bool orthographic;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public int cullingMask = -1;
-		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
-		public static Camera main
-		{
-			get
-			{
-				foreach (GameObject g in Engine.objects)
-					if (g.tag == "MainCamera" && g.activeInHierarchy) { Camera c = g.GetComponent<Camera>(); if (c != null && c.enabled) return c; }
-				return null;
-			}
-		}
-		public static Camera[] allCameras { get { return Array.FindAll(FindObjectsOfType<Camera>(), c => c.enabled); } }
 		public float pixelWidth { get { return rect.width * Screen.width; } }
 		public float pixelHeight { get { return rect.height * Screen.height; } }
-		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } }
 		public float aspect { get { return pixelHeight == 0 ? 1 : pixelWidth / pixelHeight; } }
 		float Tan { get { return (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
 

@@ -53,7 +53,7 @@ namespace UnityEngine
 				string v = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
 				b.Append(t).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(v)).Append('\n');
 			}
-			File.WriteAllText(FilePath, b.ToString(), Encoding.UTF8);
+			File.WriteAllText(FilePath, b.ToString(), new UTF8Encoding(false));
 		}
 
 		public static bool HasKey(string key) { return D.ContainsKey(key); }

@@ -5,18 +5,16 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+	public enum RuntimePlatform { WindowsPlayer = 2, IPhonePlayer = 8, Android = 11 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage { English = 10, French = 14, German = 15, Italian = 21, Spanish = 34, Unknown = 42 }
 	public enum BlendWeights { OneBone = 1, TwoBones = 2, FourBones = 4 }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad;
-		public static float timeScale = 1f, fixedDeltaTime = 0.02f;
+		public static float time, deltaTime, realtimeSinceStartup, timeSinceLevelLoad;
+		public static float timeScale = 1f;
 		public static int frameCount;
-		public static float fixedTime { get { return time; } }
 	}
 
 	public static class Application
@@ -24,14 +22,8 @@ namespace UnityEngine
 		public static string loadedLevelName = "";
 		public static int loadedLevel;
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return true; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isLoadingLevel { get { return Engine.pendingLevel != null; } }
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static string version = "1.0";
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static string persistentDataPath
 		{
@@ -43,13 +35,9 @@ namespace UnityEngine
 			}
 		}
 		public static string dataPath { get { return Path.GetFullPath(Path.Combine(Engine.ResourcesRoot, "..")); } }
-		public static string temporaryCachePath { get { return persistentDataPath; } }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
-		public static void LoadLevel(int index) { LoadLevel(new List<string>(Engine.Scenes.Keys)[index]); }
 		public static AsyncOperation LoadLevelAsync(string name) { AsyncOperation op = new AsyncOperation { level = name }; Engine.loads.Add(op); return op; }
-		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(new List<string>(Engine.Scenes.Keys)[index]); }
 		public static void OpenURL(string url) { Engine.Print("open url: " + url); }
-		public static void Quit() { Engine.Quit(); }
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -58,7 +46,6 @@ namespace UnityEngine
 		int frames;
 		public bool isDone;
 		public float progress;
-		public int priority;
 		public bool allowSceneActivation = true;
 		internal void Step()
 		{
@@ -73,31 +60,17 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 1024, height = 768;
-		public static float dpi = 160;
-		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
-		public static bool fullScreen = true;
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
 	public static class QualitySettings
 	{
 		public static BlendWeights blendWeights = BlendWeights.FourBones;
-		public static int vSyncCount, antiAliasing;
-		public static int GetQualityLevel() { return level; }
-		public static void SetQualityLevel(int l) { level = l; }
-		static int level = 2;
 	}
 
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return "Stand-in Device"; } }
 		public static string deviceUniqueIdentifier { get { return "00000000-stand-in"; } }
-		public static string deviceName { get { return "stand-in"; } }
-		public static string operatingSystem { get { return "Android OS 4.4"; } }
-		public static int systemMemorySize { get { return 2048; } }
 	}
 
 	public static class Debug
@@ -112,14 +85,7 @@ namespace UnityEngine
 			Engine.Print("Error: " + m);
 		}
 		public static void LogError(object m, Object context) { LogError(m); }
-		public static void LogException(Exception e) { Engine.LogException(e); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c, float t) { }
-		public static bool isDebugBuild { get { return false; } }
 	}
 
 	public class TextAsset : Object
@@ -172,9 +138,6 @@ namespace UnityEngine
 			try { return builder != null ? builder() : new GameObject(Path.GetFileName(path)); }
 			finally { Engine.building--; }
 		}
-		public static Object[] LoadAll(string path) { return new Object[0]; }
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1 }; }
-		public static void UnloadAsset(Object o) { }
 	}
 
 	public class AssetBundle : Object
@@ -198,10 +161,7 @@ namespace UnityEngine
 			catch (InvalidDataException) { return null; }
 			return a;
 		}
-		public static AssetBundle CreateFromMemoryImmediate(byte[] b) { return FromBytes(b); }
 		public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? FromBytes(File.ReadAllBytes(path)) : null; }
-		public Object mainAsset { get { return null; } }
-		public bool Contains(string name) { return files.ContainsKey(Path.GetFileName(name)); }
 		public Object Load(string name) { return Load(name, typeof(TextAsset)); }
 		public Object Load(string name, Type type)
 		{
@@ -215,6 +175,5 @@ namespace UnityEngine
 	public static class Caching
 	{
 		public static bool ready { get { return true; } }
-		public static bool CleanCache() { return true; }
 	}
 }

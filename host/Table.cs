@@ -27,6 +27,9 @@ public static partial class Table
 		RegisterShop();
 		RegisterSocial();
 		RegisterLevels();
+		RegisterResult();
+		RegisterModes();
+		RegisterExtras();
 	}
 
 	static partial void RegisterMissions();
@@ -35,6 +38,12 @@ public static partial class Table
 	static partial void RegisterShop();
 	static partial void RegisterSocial();
 	static partial void RegisterLevels();
+	static partial void RegisterResult();
+	static partial void RegisterModes();
+	static partial void RegisterExtras();
+	// What other areas add to a mission scene (room..room5) before it wakes (called by its builder).
+	static partial void ModesInMission(GameObject root);
+	static partial void ExtrasInMission(GameObject root);
 	// What other areas add to the menu scene `main` before it wakes (called by its builder).
 	static partial void SocialInMain(GameObject root);
 	static partial void ShopInMain(GameObject root);

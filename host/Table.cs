@@ -78,7 +78,7 @@ public static partial class Table
 		return go;
 	}
 
-	/// <summary>Adds a script; "field=n" names the length of an array field.</summary>
+	/// <summary>Adds a script; "field=n" names the length of an array field, "field=-1" leaves a field empty (a prefab's link to a scene object).</summary>
 	public static T Add<T>(GameObject go, params string[] arrays) where T : Component
 	{
 		T c = go.AddComponent<T>();
@@ -106,6 +106,7 @@ public static partial class Table
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 				if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 				if (f.GetValue(c) != null && !(f.GetValue(c) is UnityEngine.Object o && !o)) continue;
+				if (lengths.TryGetValue(t.Name + "." + f.Name, out int skip) && skip < 0) continue;
 				if (f.FieldType.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType.GetElementType())) {
 					int n;
 					lengths.TryGetValue(t.Name + "." + f.Name, out n);
@@ -137,7 +138,7 @@ public static partial class Table
 			return k;
 		}
 		if (type.IsAbstract) return null;
-		UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type);
+		UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type, true);
 		asset.name = name;
 		return asset;
 	}

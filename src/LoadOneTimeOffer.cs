@@ -33,22 +33,26 @@ public static class LoadOneTimeOffer
 		OffersLoaded = true;
 	}
 
-	// Opens the first offer that is due, never shown and for a weapon not owned; it stays the offer
-	// in force (offerToShow) until it is cancelled. Returns its index, or -1 when none opens now.
+	// The offer in force (offerToShow) until it is cancelled or its weapon is owned; else the first offer that is
+	// due, never opened and for a weapon not owned opens now. Returns its index, or -1 when there is none.
 	public static int checkifShowOffers()
 	{
 		int games = SaveLoadData.loadInt("partidasjugadas", 0);
-		for (int i = 0; i < OneTime_arma_ofertada_IDs.Count; i++)
+		if (offerToShow >= 0 && owned(offerToShow)) offerToShow = -1;
+		for (int i = 0; i < OneTime_arma_ofertada_IDs.Count && offerToShow < 0; i++)
 		{
-			if (games >= OneTime_partidas[i] && SaveLoadData.loadInt("onetimeoffer_" + i + "_shown", 0) == 0
-				&& SaveLoadData.loadInt("weapon_" + OneTime_arma_ofertada_IDs[i] + "_unlocked", 0) == 0)
+			if (games >= OneTime_partidas[i] && SaveLoadData.loadInt("onetimeoffer_" + i + "_shown", 0) == 0 && !owned(i))
 			{
 				SaveLoadData.saveInt("onetimeoffer_" + i + "_shown", 1, true);
 				offerToShow = i;
-				return i;
 			}
 		}
-		return -1;
+		return offerToShow;
+	}
+
+	static bool owned(int i)
+	{
+		return SaveLoadData.loadInt("weapon_" + OneTime_arma_ofertada_IDs[i] + "_unlocked", 0) != 0;
 	}
 
 	public static void cancelLastOffer()

@@ -32,7 +32,8 @@ public static class ServerMaps
 		return Application.persistentDataPath + "/myLocalScenes/" + code + ".txt";
 	}
 
-	// Header: region at token 1, description at 5, optional difficulty (its pay: 50, 100, 150 or 200) at 23;
+	// Header: region at token 1, description at 5, optional difficulty (its pay: 50, 100, 150 or 200) at 23,
+	// tag (0 my mission, 1 a friend's, 2 downloaded, 3 example) at 25 and the friend's name at 27;
 	// line 1: helicopter at 13; persons from line 3 with the body id at 17 (20 and up is a superzombie).
 	public static mapainfo get_local_mission_info(string code)
 	{
@@ -43,6 +44,9 @@ public static class ServerMaps
 		m.region = int.Parse(h[1]);
 		m.description = h[5];
 		if (h.Length > 23) int.TryParse(h[23], out m.difficult);
+		if (h.Length > 25) int.TryParse(h[25], out m.tagtype);
+		if (h.Length > 27) m.fb_friendname = h[27];
+		m.iscreatedbyuser = m.tagtype == 0;
 		string[] l1 = lines[1].Split(';');
 		if (l1.Length > 13) int.TryParse(l1[13], out m.helicopter);
 		for (int i = 3; i < lines.Length; i++)

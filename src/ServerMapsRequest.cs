@@ -37,6 +37,7 @@ public class ServerMapsRequest : MonoBehaviour
 		{
 			if (tagFiltered != -1 && map.tagtype != tagFiltered) continue;
 			GameObject go = Instantiate(row_template.gameObject) as GameObject;
+			go.name = map.path;
 			go.transform.parent = row_template.transform.parent;
 			go.transform.localPosition = row_template.transform.localPosition + new Vector3(0, -row_height * rows.Count, 0);
 			go.SetActive(true);

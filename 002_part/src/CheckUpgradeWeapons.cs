@@ -173,6 +173,7 @@ public class CheckUpgradeWeapons : MonoBehaviour {
         }
 
         DeadHunter.is_ui_window_opened = true;
+        ui_open = true;
         if (DeadHunter.effects_volumen > 0) {
             sonido.volume = DeadHunter.effects_volumen;
             sonido.Play();

@@ -21,6 +21,7 @@ public class CriticalHitUI : MonoBehaviour {
     }
     public void show () {
         ui.SetActive(true);
+        CancelInvoke("hide");
         Invoke("hide", 1.5f);
     }
     void hide () {

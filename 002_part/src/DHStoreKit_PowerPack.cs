@@ -161,7 +161,7 @@ public class DHStoreKit_PowerPack : MonoBehaviour
 				purchase_Weapon (13, 10, 0);
 				purchase_Weapon (16, 10, 0);
 			}
-
+			GoogleIAB.consumeProduct (productidentifier);
 
 
             // Marks the player as a payer and increments the lifetime purchase count.

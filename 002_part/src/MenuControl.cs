@@ -521,9 +521,9 @@ public class MenuControl : MonoBehaviour
                 {
                     //ha pasado mas de 1 dia, incumple el consecutivo de dias, reseteamos dias que se ha logueado el usuario consecutivamente
                     PlayerPrefs.SetInt("firstdaylogged", dayday);
+                    PlayerPrefs.SetInt("nlastdaylogged", dayday);
                 }
-                // Same streak rule as the explorer branch, but the last-day key is not reset on a
-                // break, so the gap stays above 1 until the streak resets.
+                // Same streak rule as the explorer branch.
                 DeadHunter.dayslogged = dayday - PlayerPrefs.GetInt("firstdaylogged", 0);
 
                 Debug.Log("1 HOY ES EL DIA: " + dayday + " Y EL PRIMER DIA QUE ME LOGUEE ES: " + PlayerPrefs.GetInt("firstdaylogged", 0) + "   DIAS LOGUEADO CONSECUTIVAMENTE: " + DeadHunter.dayslogged);

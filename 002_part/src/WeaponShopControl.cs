@@ -754,9 +754,7 @@ public class WeaponShopControl : MonoBehaviour {
 		if(isselectprimary!=2){
 			ui_confirmar_compra_text.text = LoadLanguage.gettext("Do you want to buy the weapon ") +" "+Weapon.arma_name[ID_WEAPON] + "?";
 		}else{
-			// The consumable text shows shop_pack_consumibles_count even for id 14, which actually
-			// grants 20.
-			ui_confirmar_compra_text.text = LoadLanguage.gettext("Do you want to buy ") + DeadHunter.shop_pack_consumibles_count + " " + LoadLanguage.gettext("items of") + " " + Weapon.arma_name[ID_WEAPON]+"?";
+			ui_confirmar_compra_text.text = LoadLanguage.gettext("Do you want to buy ") + (ID_WEAPON != 14 ? DeadHunter.shop_pack_consumibles_count : 20) + " " + LoadLanguage.gettext("items of") + " " + Weapon.arma_name[ID_WEAPON]+"?";
 		}
 		ui_confirmar_compra_text.Commit();
 		
@@ -790,7 +788,7 @@ public class WeaponShopControl : MonoBehaviour {
 		}
 		
 		ui_confirmar_compra.SetActive(false);
-		
+		DeadHunter.is_ui_window_opened = false;
 		
 		// Consumables can be bought again and again, so their saved unlocked flag is ignored.
 		if(isselectprimary==2){
@@ -1006,15 +1004,14 @@ public class WeaponShopControl : MonoBehaviour {
 			isoferta=false;
 			// offerToShow below 0 means no active offer. An offer matches only the exact weapon
 			// id.
-			if(LoadOneTimeOffer.OffersLoaded && LoadOneTimeOffer.offerToShow>=0){
+			if(LoadOneTimeOffer.OffersLoaded && LoadOneTimeOffer.offerToShow>=0 && !aceptastelaoferta){
 				if(this.ID_WEAPON==LoadOneTimeOffer.OneTime_arma_ofertada_IDs[LoadOneTimeOffer.offerToShow]){
 					isoferta=true;
 					ofertalanzada=true;
 				}
 			}
 			
-			// Once accepted, the offer is shown at list price even though isoferta stays true for
-			// this view.
+			// Once accepted (after any purchase), the offer no longer applies: list price shown and charged.
 			if(!isoferta || aceptastelaoferta){
 				oneTimesaleOBJ.SetActive(false);
 			

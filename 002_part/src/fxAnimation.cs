@@ -34,6 +34,7 @@ public class fxAnimation : MonoBehaviour {
         // MoveFrom starts 0.5 units lower and rises to the placed position in 0.25 s.
         iTween.MoveFrom(this.gameObject, iTween.Hash("y", this.transform.position.y-0.5f, "time", 0.25f, "easetype", easetypo));
         // Two seconds later the renderers are hidden; the object itself stays alive for reuse.
+        CancelInvoke("destroy");
         Invoke("destroy", 2f);
 
     }

@@ -109,9 +109,8 @@ public class ui_download_level : MonoBehaviour {
 				if(!ServerMaps.superzombies_permitted.Contains(idarm)){
 
 					int indexw = ServerMaps.list_zombies_id.IndexOf(idarm);
-					// Ids missing from the list give -1, which still passes this test and would
-					// throw on the lookup below; index 0 is never named.
-					if(indexw!=0){
+					// Ids missing from the list give -1 and are not named.
+					if(indexw!=-1){
 						string namew = ServerMaps.list_zombies_names[indexw];
 						tmparmasdesbloqueadas+=namew+" ";
 						Debug.Log("zombies bloqueados:"+namew);
@@ -184,6 +183,7 @@ public class ui_download_level : MonoBehaviour {
 	/// Shows the "code does not exist" message for 2 seconds, then restores the download button.
 	/// </summary>
 	void CodigoNoExiste(){
+		CancelInvoke("TimeOutDownload");
 		isdownloading=false;
 		ui_downloading_text.text = LoadLanguage.gettext("EL CODIGO NO EXISTE");
 		ui_downloading_text.Commit();
@@ -246,6 +246,8 @@ public class ui_download_level : MonoBehaviour {
 
 				w = new WWW(myurl);
 				yield return w;
+				// TimeOutDownload disposed and dropped the request: it has reported already.
+				if (w == null) yield break;
 		// Errors while the network is reachable count as an unknown code; with no network the user
 		// sees a connection message.
 		if (w.error != null) {
@@ -382,8 +384,7 @@ public class ui_download_level : MonoBehaviour {
 
 	}
 	/// <summary>
-	/// Shares the w field with DownloadLevel; on success the top list file is overwritten with the
-	/// server copy.
+	/// On success the top list file is overwritten with the server copy.
 	/// </summary>
 	public IEnumerator DownloadTopLevels () {
 		
@@ -398,18 +399,18 @@ public class ui_download_level : MonoBehaviour {
 		string myurl = DeadHunter.ZHunterEditorURL+"levels/"+ filename + ".txt";
 		Debug.Log("Downloading Top Levels: " + myurl);
 		
-		w = new WWW(myurl);
-		yield return w;
-		if (w.error != null) {
+		WWW wt = new WWW(myurl);
+		yield return wt;
+		if (wt.error != null) {
 			
 			if(Application.internetReachability!=NetworkReachability.NotReachable){
-				Debug.Log("Error attempting to load topbest server txt: " + w.error);
+				Debug.Log("Error attempting to load topbest server txt: " + wt.error);
 				existerandomlist=false;
 			}
 
 		}
 		else {
-			System.IO.File.WriteAllBytes(url, w.bytes);
+			System.IO.File.WriteAllBytes(url, wt.bytes);
 			Debug.Log("Downloaded Succesfully topbest: " + url);
 			existerandomlist=true;
 		}

@@ -54,18 +54,13 @@ public static class FB
 		FacebookHost.later(() => callback(result));
 	}
 
-	// The friends answer in kind: each one sent a request sends the player one with the same data.
+	// Each request sent is kept as the player's, to each friend named; it is read back as sent.
 	public static void AppRequest(string message, string[] to, List<object> filters, string[] excludeIds, int? maxRecipients, string data, string title, FacebookDelegate callback)
 	{
 		FacebookHost host = FacebookHost.get;
-		string requestId = (host.nextRequest++).ToString();
+		string requestId = host.nextRequest.ToString();
 		foreach (string friend in to)
-			if (host.names.ContainsKey(friend))
-				host.requests.Add(new Dictionary<string, object> {
-					{ "id", (host.nextRequest++) + "_" + FacebookHost.playerId },
-					{ "data", data },
-					{ "from", host.user(friend) },
-					{ "to", host.user(FacebookHost.playerId) } });
+			if (host.names.ContainsKey(friend)) host.send(FacebookHost.playerId, friend, data);
 		FacebookHost.later(() => callback(new FBResult(JsonSerializer.Serialize(new { request = requestId, to = to }))));
 	}
 }
@@ -84,6 +79,20 @@ namespace Facebook
 			{ playerId, "Sam Player" }, { "10002", "Anna Lee" }, { "10003", "Ben Ortiz" }, { "10004", "Carla Moss" } };
 		public Dictionary<string, int> scores = new Dictionary<string, int> { { "10002", 1200 }, { "10003", 800 }, { "10004", 350 } };
 		public List<Dictionary<string, object>> requests = new List<Dictionary<string, object>>();
+
+		// The friends' own pending requests to the player: two sent a dog, one asks for one.
+		void Awake()
+		{
+			send("10002", playerId, "gift");
+			send("10003", playerId, "requestgift");
+			send("10004", playerId, "gift");
+		}
+
+		// An app request from one user to another (the player or a friend), as the Graph keeps it; a test may have a friend send one.
+		public void send(string from, string to, string data)
+		{
+			requests.Add(new Dictionary<string, object> { { "id", (nextRequest++) + "_" + to }, { "data", data }, { "from", user(from) }, { "to", user(to) } });
+		}
 
 		public Dictionary<string, object> user(string id)
 		{

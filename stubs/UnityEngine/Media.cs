@@ -107,6 +107,15 @@ namespace UnityEngine
 	{
 		public float length = 1f, frameRate = 30f;
 		public WrapMode wrapMode;
+		internal List<AnimationEvent> events = new List<AnimationEvent>();
+		public void AddEvent(AnimationEvent e) { events.Add(e); }
+	}
+
+	// An animation event calls its function on the scripts of the animated object when the clip passes its time.
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
 	}
 
 	public class AnimationState : TrackedReference
@@ -192,7 +201,10 @@ namespace UnityEngine
 			foreach (AnimationState s in states.ToArray())
 			{
 				if (!s.enabled) continue;
+				float t0 = s.time;
 				s.time += dt * s.speed;
+				foreach (AnimationEvent e in s.clip.events.ToArray())
+					if (e.time > t0 && e.time <= s.time) gameObject.SendMessage(e.functionName);
 				WrapMode m = s.Mode;
 				if (m == WrapMode.Loop || m == WrapMode.PingPong) continue;
 				if (m == WrapMode.ClampForever) { s.time = Math.Min(s.time, s.length); continue; }

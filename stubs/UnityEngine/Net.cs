@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: WWW (real HTTP on a background task) and WWWForm.
+// Stand-in for the Unity engine: WWW (real HTTP on a background task, to this machine only) and WWWForm.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,6 +30,7 @@ namespace UnityEngine
 		static HttpClient http = new HttpClient();
 		CancellationTokenSource cancel = new CancellationTokenSource();
 		volatile bool done;
+		Task task;
 		string err;
 		byte[] result;
 		public string url { get; private set; }
@@ -40,11 +41,12 @@ namespace UnityEngine
 		void Start(string u, HttpContent body)
 		{
 			url = u;
-			Task.Run(async () =>
+			task = Task.Run(async () =>
 			{
 				try
 				{
 					if (u.StartsWith("file://")) { result = File.ReadAllBytes(new Uri(u).LocalPath); return; }
+					if (!new Uri(u).IsLoopback) { err = "Cannot connect to destination host"; return; }
 					HttpResponseMessage r = body == null ? await http.GetAsync(u, cancel.Token) : await http.PostAsync(u, body, cancel.Token);
 					result = await r.Content.ReadAsByteArrayAsync();
 					if (!r.IsSuccessStatusCode) err = (int)r.StatusCode + " " + r.ReasonPhrase;
@@ -54,7 +56,8 @@ namespace UnityEngine
 			});
 		}
 
-		public bool isDone { get { return done; } }
+		// While a request runs, each poll waits up to one frame of real time, as frames pass in the engine.
+		public bool isDone { get { if (!done) task.Wait(TimeSpan.FromSeconds(Engine.FrameTime)); return done; } }
 		public float progress { get { return done ? 1f : 0f; } }
 		public float uploadProgress { get { return done ? 1f : 0f; } }
 		public string error { get { return done ? err : null; } }

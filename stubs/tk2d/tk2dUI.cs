@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit's UI widgets (tk2dUITextInput, tk2dUIScrollableArea, tk2dUIScrollbar): they keep their values.
+// Stand-in for 2D Toolkit's UI widgets (tk2dUITextInput, tk2dUIScrollableArea, tk2dUIScrollbar): they keep their values; the scrollbar sends its scroll message.
 using UnityEngine;
 
 public class tk2dUITextInput : MonoBehaviour {
@@ -18,6 +18,15 @@ public class tk2dUITextInput : MonoBehaviour {
 
 	public void SetFocus() {
 	}
+
+	public GameObject SendMessageTarget;
+	public string SendMessageOnTextChangeMethodName = "";
+
+	// The keyboard (host: tap <input> type <text>): the typed text, then the change message.
+	void type(string typed) {
+		Text = typed;
+		if (SendMessageTarget && SendMessageOnTextChangeMethodName != "") SendMessageTarget.SendMessage(SendMessageOnTextChangeMethodName);
+	}
 }
 
 public class tk2dUIScrollableArea : MonoBehaviour {
@@ -30,5 +39,23 @@ public class tk2dUIScrollableArea : MonoBehaviour {
 }
 
 public class tk2dUIScrollbar : MonoBehaviour {
-	public float Value;
+	public GameObject SendMessageTarget;
+	public string SendMessageOnScrollMethodName = "";
+	float percent;
+
+	// As in 2D Toolkit, a new value (0..1) sends the scroll message to the target.
+	public float Value {
+		get { return percent; }
+		set {
+			value = Mathf.Clamp01(value);
+			if (value == percent) return;
+			percent = value;
+			if (SendMessageTarget && SendMessageOnScrollMethodName != "") SendMessageTarget.SendMessage(SendMessageOnScrollMethodName, this, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	// The thumb dragged (host: tap <scrollbar> drag <0..1>).
+	void drag(string v) {
+		Value = float.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
+	}
 }

@@ -1,14 +1,12 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class ExtrasTests
 {
-	readonly ITestOutputHelper o;
-	public ExtrasTests(ITestOutputHelper o) { this.o = o; }
-
-	static Play Mission(Action setup = null, int mapa = 1, string mision = "1 1", string more = "wait 0.5")
+	// Second start: boot, the save set as the test needs it in the menu, the missions scene, the mission (type, number) tapped.
+	static Play Mission(Action setup = null, string mision = "1 1", string more = "wait 0.5")
 	{
 		Play p = new Play();
 		p.Do("wait 3");
@@ -17,55 +15,355 @@ public class ExtrasTests
 		p.Do("wait 3");
 		if (setup != null) setup();
 		p.Do("tap MenuControl load_next_scene", "wait 0.5");
-		if (mapa != 1) p.Do("tap MissionsControl select_map " + mapa);
 		p.Do("tap MissionsControl play " + mision, more);
 		return p;
 	}
 
-	void Dump(Play p) { foreach (string s in p.printed) o.WriteLine(s); foreach (string s in Engine.Errors) o.WriteLine("ERR " + s); }
+	// The special missions up to the helicopter one (1-3-3) and the car one (1-3-4) opened.
+	static void Especiales()
+	{
+		SaveLoadData.saveInt("last_special_day_unblocked_1", 4);
+	}
+
+	static AutoFireCS Af(Play p)
+	{
+		return p.Find<AutoFireCS>();
+	}
+
+	static PersonControl2 Person(int i)
+	{
+		return GameObject.Find("person" + i).GetComponent<PersonControl2>();
+	}
+
+	static void Until(Func<bool> cond, float seconds)
+	{
+		for (int i = 0; i < seconds * 30 && !cond(); i++) Engine.Frame();
+	}
+
+	// Zoomed in, the view dragged to the point on the person, one shot.
+	static void Shoot(Play p, PersonControl2 who, float height)
+	{
+		AutoFireCS af = Af(p);
+		if (!DeadHunter.iszoom) p.Do("tap AutoFireCS cambiazoom", "wait 0.5");
+		p.Do("wait 1.2");
+		Vector3 d = who.transform.position + new Vector3(0, height, 0) - af.transform.position;
+		double yaw = Math.Atan2(d.x, d.z) * 180 / Math.PI, pitch = -Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * 180 / Math.PI;
+		double k = 0.01 * af.rotateSpeed * af.move_sensibilidad;
+		double dy = Math.IEEERemainder(yaw - af.player.eulerAngles.y, 360), dp = Math.IEEERemainder(pitch - af.player.eulerAngles.x, 360);
+		p.Do("touch down 500 400", FormattableString.Invariant($"touch move {500 + dy / k} {400 - dp / (0.5 * k)}"), "touch up");
+		p.Do("tap AutoFireCS start_dispara", "tap AutoFireCS stop_dispara");
+	}
+
+	// the tint's colour, its pulsing alpha left out
+	static Color Tinte(AutoFireCS af)
+	{
+		Color c = af.fx_freeze.GetComponent<fxfreezeloop>().mymaterial.GetColor("_TintColor");
+		return new Color(c.r, c.g, c.b);
+	}
 
 	[Fact]
-	public void Explore()
+	public void HollowBulletsAreAskedThenKillWithACriticalForTheirTimeAndTheCountIsSaved()
 	{
 		using (Play p = Mission()) {
-			p.Do("tap AutoFireCS pause", "wait 0.5");
-			o.WriteLine("ts " + Time.timeScale + " st " + DeadHunter.status_game);
-			p.Do("tap pause reanudar", "wait 1");
-			o.WriteLine("ts " + Time.timeScale + " st " + DeadHunter.status_game);
-			p.Do("tap AutoFireCS activate_dog_helper", "wait 0.5");
-			o.WriteLine("ts " + Time.timeScale);
-			p.Do("tap DHFacebookInGame close", "wait 0.5");
-			o.WriteLine("ts " + Time.timeScale);
-			p.Do("tap AutoFireCS activate_radar", "tap AutoFireCS activate_powerup", "wait 3");
-			o.WriteLine("radar " + p.Find<AutoFireCS>().weapon_object_radar.activeSelf);
-			p.Do("wait 8");
-			o.WriteLine("radar " + p.Find<AutoFireCS>().weapon_object_radar.activeSelf);
-			p.Do("pause", "wait 0.5", "tap pause menuprincipal", "wait 1");
-			Dump(p);
+			AutoFireCS af = Af(p);
+			p.Do("tap AutoFireCS activate_bullet_hollow");
+			Assert.True(af.ui_aceptar_powerup.activeSelf);
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(p.Printed("aceptar_powerup_text: ARE YOU SURE YOU WANT TO USE HOLLOW BULLETS?"));
+			p.Do("tap AutoFireCS activate_powerup");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(8.1f, DeadHunter.multiplier_bullet_hollow);
+			Assert.Equal(2, SaveLoadData.loadInt("bullets_hollow", 0));
+			p.Do("wait 0.1");
+			Assert.Equal(Color.red, Tinte(af));
+			Shoot(p, Person(0), 0.4f); // the legs: 40 x 0.5 x 8.1 and a critical
+			Until(() => Person(0).isdead, 3); // the last one dies when the kill cam lands
+			Assert.True(af.criticalhitUI.ui.activeSelf);
+			p.Do("wait 10");
+			Assert.True(p.Printed("bullets_timer_hollow: 9s") && p.Printed("bullets_timer_hollow: 1s"));
+			Assert.Equal(1f, DeadHunter.multiplier_bullet_hollow);
+			Assert.Empty(Engine.Errors);
 		}
 	}
 
 	[Fact]
-	public void XExploreHeli()
+	public void TheSpankyBarSlowsAndTintsTheZombiesForItsTimeThenAllIsBack()
 	{
-		using (Play p = Mission(() => { SaveLoadData.saveInt("region_unlocked_2", 1); SaveLoadData.saveInt("last_special_day_unblocked_2", 2); }, 2, "3 1")) {
-			AutoFireCS af = p.Find<AutoFireCS>();
-			for (int i = 0; i < 8; i++) { p.Do("wait 2"); o.WriteLine(af.player.position + " " + DeadHunter.status_game + " " + GameObject.Find("helicopter").transform.position); }
+		using (Play p = Mission(null, "1 1", "wait 3")) {
+			AutoFireCS af = Af(p);
+			int n = SaveLoadData.loadInt("spankys", 0);
 			p.Do("tap AutoFireCS activate_spanky", "tap AutoFireCS activate_powerup");
-			for (int i = 0; i < 12; i++) { p.Do("wait 2"); o.WriteLine(af.player.position + " " + DeadHunter.status_game + " " + GameObject.Find("helicopter").transform.position); }
-			Dump(p);
+			Assert.Equal(n - 1, SaveLoadData.loadInt("spankys", 0));
+			Vector3 z = Person(0).transform.position;
+			p.Do("wait 1");
+			Assert.Equal(0.15f, Vector3.Distance(z, Person(0).transform.position), 2); // 0.5 a second x 0.3
+			Assert.Equal(new Color(1f, 0.6f, 0.2f), Person(0).GetComponentInChildren<Renderer>().material.color);
+			Assert.Equal(new Color(0.4f, 0.8f, 1f), Tinte(af));
+			p.Do("wait 8.8");
+			Assert.True(af.fx_freeze.activeSelf);
+			p.Do("wait 0.3");
+			Assert.False(af.fx_freeze.activeSelf);
+			Assert.Equal(Color.white, Person(0).GetComponentInChildren<Renderer>().material.color);
+			z = Person(0).transform.position;
+			p.Do("wait 1");
+			Assert.Equal(0.5f, Vector3.Distance(z, Person(0).transform.position), 2);
+			Assert.Empty(Engine.Errors);
 		}
 	}
 
 	[Fact]
-	public void ExploreDog()
+	public void ARadarCellShowsThePersonsInPlaceOfTheWeaponForItsTime()
 	{
-		using (Play p = Mission(() => SaveLoadData.saveInt("dogs_received", 2))) {
-			PersonControl2 z = GameObject.Find("person0").GetComponent<PersonControl2>();
-			p.Do("tap AutoFireCS activate_dog_helper", "tap AutoFireCS activate_powerup");
-			GameObject dog = GameObject.Find("dog(Clone)");
-			for (int i = 0; i < 16; i++) { p.Do("wait 0.5"); o.WriteLine(dog.transform.position + " " + dog.activeSelf + " z " + z.transform.position + " " + z.parado + " st " + DeadHunter.status_game); }
-			Dump(p);
+		using (Play p = Mission()) {
+			AutoFireCS af = Af(p);
+			p.Do("tap AutoFireCS activate_radar", "tap AutoFireCS activate_powerup", "wait 0.2");
+			Assert.True(p.Printed("radar_text: 2"));
+			Assert.Equal(2, SaveLoadData.loadInt("radarcells", 0));
+			Assert.True(p.Printed("radarcells_game(Clone): 1 ZOMBIES / 1 HUMANS"));
+			Assert.True(af.weapon_object_radar.activeSelf);
+			Assert.False(af.weapon_object.activeSelf);
+			Assert.False(af.btn_fire.activeSelf);
+			Assert.True(Person(0).congelado);
+			Assert.Equal(Color.red, Person(0).GetComponentInChildren<Renderer>().material.color);
+			Assert.Equal(Color.green, Person(1).GetComponentInChildren<Renderer>().material.color);
+			p.Do("wait 10.5");
+			Assert.True(p.Printed("radar_timer_text: 1s"));
+			Assert.False(af.weapon_object_radar.activeSelf);
+			Assert.True(af.weapon_object.activeSelf);
+			Assert.True(af.btn_fire.activeSelf);
+			Assert.False(Person(0).congelado);
+			Assert.Equal(Color.white, Person(0).GetComponentInChildren<Renderer>().material.color);
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void AHelperDogRunsToTheZombieAndBitesItAndWithNoDogLeftTheLogInNoticeOpens()
+	{
+		using (Play p = Mission(() => SaveLoadData.saveInt("dogs_received", 1))) {
+			AutoFireCS af = Af(p);
+			p.Do("tap AutoFireCS activate_dog_helper");
+			Assert.True(p.Printed("aceptar_powerup_text: ARE YOU SURE YOU WANT TO USE A HELPER DOG?"));
+			Assert.Equal(0f, Time.timeScale);
+			p.Do("tap AutoFireCS activate_powerup");
+			Assert.Equal(0, SaveLoadData.loadInt("dogs_received", 1));
+			dogControl dog = p.Find<dogControl>();
+			Until(() => Person(0).parado, 5);
+			Assert.True((dog.transform.position - Person(0).transform.position).magnitude < 1.5f);
+			Assert.True(dog.doganimation.IsPlaying("bite"));
+			Vector3 z = Person(0).transform.position;
+			p.Do("wait 4");
+			Assert.Equal(z, Person(0).transform.position); // held while bitten
+			p.Do("wait 5");
+			Assert.False(dog.gameObject.activeSelf);
+			Assert.NotEqual(z, Person(0).transform.position);
+			p.Do("tap AutoFireCS activate_dog_helper");
+			Assert.True(p.Printed("mensaje: REQUEST FREE DOGS TO YOUR FACEBOOK FRIENDS IN THE MAIN MENU"));
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(af.login_to_fb_opened);
+			p.Do("tap DHFacebookInGame close");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.False(af.login_to_fb_opened);
+			Assert.Null(p.Find<DHFacebookInGame>());
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void WithNoneLeftTheBuyPanelAsksThePriceEnoughGoldBuysAndUsesItTooLittleOpensTheStore()
+	{
+		using (Play p = Mission(() => { SaveLoadData.saveInt("spankys", 0); SaveLoadData.saveInt("bullets_hollow", 0); SaveLoadData.saveInt("gold", 7); })) {
+			AutoFireCS af = Af(p);
+			p.Do("tap AutoFireCS activate_spanky");
+			Assert.True(af.ui_comprar_mas.activeSelf);
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(p.Printed("ui_comprar_mas_title: YOU DON'T HAVE ANY SPANKY BAR"));
+			Assert.True(p.Printed("ui_comprar_mas_gold_value: 5"));
+			Assert.True(af.ui_comprar_mas_gold_icon.activeSelf && !af.ui_comprar_mas_money_icon.activeSelf);
+			p.Do("tap AutoFireCS comprar_una_mas");
+			Assert.Equal(2, SaveLoadData.loadInt("gold", 0));
+			Assert.Equal(4, SaveLoadData.loadInt("spankys", 0)); // a pack of 5, one used
+			Assert.True(p.Printed("spankys_timer_text: "));
+			Assert.False(af.ui_comprar_mas.activeSelf);
+			Assert.Equal(1f, Time.timeScale);
+			p.Do("tap AutoFireCS activate_bullet_hollow", "tap AutoFireCS comprar_una_mas");
+			Assert.NotNull(p.Find<DHStorekit>());
+			Assert.False(af.ui_comprar_mas.activeSelf);
+			Assert.Equal(2, SaveLoadData.loadInt("gold", 0));
+			p.Do("tap DHStorekit close_store");
+			Assert.True(af.ui_comprar_mas.activeSelf);
+			p.Do("tap AutoFireCS no_activate_powerup");
+			Assert.False(af.ui_comprar_mas.activeSelf);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void PauseStopsTimeShowsTheGoalResumesAndQuitsToTheMenuRecordingTheQuit()
+	{
+		using (Play p = Mission(null, "1 1", "wait 3")) {
+			p.Do("tap AutoFireCS pause", "wait 0.2");
+			Assert.Equal(0f, Time.timeScale);
+			Assert.Equal(99, DeadHunter.status_game);
+			Assert.True(p.Printed("zombieslefttext: 1 zombie left"));
+			Assert.True(p.Printed("mission_description: Kill one zombie before a human dies"));
+			Vector3 z = Person(0).transform.position;
+			p.Do("wait 2");
+			Assert.Equal(z, Person(0).transform.position);
+			p.Do("tap pause reanudar", "wait 0.5");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Equal(2, DeadHunter.status_game);
+			Assert.Null(GameObject.Find("pause"));
+			Assert.NotEqual(z, Person(0).transform.position);
+			p.Do("pause", "resume", "wait 0.2");
+			Assert.Equal(0f, Time.timeScale);
+			p.Do("tap pause menuprincipal", "wait 0.5");
+			Assert.Equal("main", Application.loadedLevelName);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Contains("mision;1_1_1;4;", File.ReadAllText(Path.Combine(Application.persistentDataPath, "metricas.txt")));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void TheHelicopterCarriesThePlayerAndTheCarDrivesBothSlowedByTheSpankyAndStoppedAtTheEnd()
+	{
+		using (Play p = Mission(Especiales, "3 3", "wait 4.5")) {
+			AutoFireCS af = Af(p);
+			Transform h = p.Find<HelicopterController>().transform;
+			Assert.Equal(2, DeadHunter.status_game);
+			Vector3 a = h.position;
+			p.Do("wait 0.2");
+			Assert.Equal(1f, Vector3.Distance(a, h.position), 2); // 5 a second
+			Assert.True(Vector3.Distance(h.position, af.player.position) < 0.2f); // a frame behind
+			p.Do("tap AutoFireCS activate_spanky", "tap AutoFireCS activate_powerup");
+			a = h.position;
+			p.Do("wait 1");
+			Assert.Equal(1.5f, Vector3.Distance(a, h.position), 2);
+			Until(() => DeadHunter.status_game == 4, 30);
+			a = h.position;
+			p.Do("wait 1");
+			Assert.Equal(a, h.position);
+			Assert.Empty(Engine.Errors);
+		}
+		using (Play p = Mission(Especiales, "3 4", "wait 1")) {
+			Transform c = p.Find<AICar>().transform;
+			Vector3 a = c.position;
+			p.Do("wait 1");
+			Assert.Equal(8f, Vector3.Distance(a, c.position), 2);
+			Until(() => DeadHunter.status_game == 4, 30);
+			a = c.position;
+			p.Do("wait 1");
+			Assert.Equal(a, c.position);
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void EffectsPlaceTheWeatherLightFadeTheRadarOverlayAndShowTheHeadshotPopUp()
+	{
+		using (Play p = Mission()) {
+			AutoFireCS af = Af(p);
+			LightVolumeWeather lw = p.Find<LightVolumeWeather>();
+			Assert.Equal(lw.weathers_pos[0].position, lw.trlight.position); // sunny
+			Assert.Equal(0.3f, lw.shadow_volume.ShadowColor.a);
+			initialdetector id = p.Find<initialdetector>();
+			Assert.False(id.objecttohide.activeSelf);
+			p.Do("wait 2.5");
+			Assert.True(id.RadarMaterial.color.a > 0.3f);
+			p.Do("wait 2");
+			Assert.False(id.gameObject.activeSelf);
+			Assert.Equal(0f, id.RadarMaterial.color.a);
+			Shoot(p, Person(0), 1.6f);
+			Until(() => af.fx_headshot.title.renderer.enabled, 3); // when the kill cam lands
+			Assert.True(af.fx_headshot.icon.renderer.enabled);
+			p.Do("wait 1.9");
+			Assert.True(af.fx_headshot.title.renderer.enabled);
+			p.Do("wait 0.2");
+			Assert.False(af.fx_headshot.title.renderer.enabled);
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void APowerUpLastsItsTimeIsNotTakenTwiceAtOnceAndTheSpankyKeepsTheRadarOff()
+	{
+		using (Play p = Mission()) {
+			AutoFireCS af = Af(p);
+			int n = SaveLoadData.loadInt("bullets_hollow", 0), r = SaveLoadData.loadInt("radarcells", 0);
+			p.Do("tap AutoFireCS activate_bullet_hollow", "tap AutoFireCS activate_powerup", "tap AutoFireCS activate_bullet_hollow");
+			Assert.Equal(1f, Time.timeScale); // the second press, while on, asks nothing
+			Assert.Equal(n - 1, SaveLoadData.loadInt("bullets_hollow", 0));
+			p.Do("wait 9.8");
+			Assert.Equal(8.1f, DeadHunter.multiplier_bullet_hollow);
+			p.Do("wait 0.3");
+			Assert.Equal(1f, DeadHunter.multiplier_bullet_hollow);
+			p.Do("tap AutoFireCS activate_spanky", "tap AutoFireCS activate_powerup", "tap AutoFireCS activate_radar");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.False(af.button_radar_sprite.collider.enabled);
+			p.Do("wait 10.2");
+			Assert.True(af.button_radar_sprite.collider.enabled);
+			p.Do("tap AutoFireCS activate_radar");
+			Assert.True(af.ui_aceptar_powerup.activeSelf);
+			Assert.Equal(r, SaveLoadData.loadInt("radarcells", 0));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void TheBuyPanelChargesOnlyWhenThereIsEnoughOfTheItemsCurrency()
+	{
+		using (Play p = Mission(() => { SaveLoadData.saveInt("bullets_hollow", 0); SaveLoadData.saveInt("spankys", 0); SaveLoadData.saveInt("gold", 4); })) {
+			p.Do("tap AutoFireCS activate_bullet_hollow", "tap AutoFireCS comprar_una_mas");
+			Assert.Equal(0, SaveLoadData.loadInt("gold", -1)); // exactly the price buys
+			Assert.Equal(4, SaveLoadData.loadInt("bullets_hollow", 0));
+			Assert.Equal(8.1f, DeadHunter.multiplier_bullet_hollow);
+			p.Do("tap AutoFireCS activate_spanky", "tap AutoFireCS comprar_una_mas");
+			Assert.NotNull(p.Find<DHStorekit>()); // paid in gold: plenty of money does not buy it
+			Assert.Equal(999999888, SaveLoadData.loadInt("money", 0));
+			Assert.Equal(0, SaveLoadData.loadInt("spankys", -1));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void PauseIsRefusedOverAnotherPanelOrAfterTheEndAndResumeGivesBackTheGamesTimeScale()
+	{
+		using (Play p = Mission(null, "1 1", "wait 3")) {
+			p.Do("tap AutoFireCS activate_dog_helper", "pause"); // no dog: the log-in notice
+			Assert.Null(GameObject.Find("pause"));
+			p.Do("tap DHFacebookInGame close", "tap AutoFireCS pause", "tap AutoFireCS pause", "wait 0.2");
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<ControlPause>());
+			DeadHunter.TimeScaleGame = 0.5f;
+			p.Do("tap pause reanudar");
+			Assert.Equal(0.5f, Time.timeScale);
+			DeadHunter.TimeScaleGame = 1f;
+			Shoot(p, Person(0), 1.6f);
+			Until(() => DeadHunter.status_game == 4, 3);
+			p.Do("pause", "wait 0.2");
+			Assert.Null(GameObject.Find("pause"));
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void APopUpShownAgainWithinItsTimeStaysItsFullTimeFromTheLastShow()
+	{
+		using (Play p = Mission()) {
+			AutoFireCS af = Af(p);
+			p.Do("tap CriticalHitUI show", "wait 1", "tap CriticalHitUI show", "wait 1");
+			Assert.True(af.criticalhitUI.ui.activeSelf);
+			p.Do("wait 0.6");
+			Assert.False(af.criticalhitUI.ui.activeSelf);
+			af.fx_headshot.animar(Vector3.zero, Vector3.forward, 1f);
+			p.Do("wait 1.5");
+			af.fx_headshot.animar(Vector3.zero, Vector3.forward, 1f);
+			p.Do("wait 1.5");
+			Assert.True(af.fx_headshot.title.renderer.enabled);
+			p.Do("wait 0.6");
+			Assert.False(af.fx_headshot.title.renderer.enabled);
+			Assert.Empty(Engine.Errors);
 		}
 	}
 }

@@ -10,6 +10,11 @@ public class MissionsControl : MonoBehaviour {
 	public tk2dTextMesh missions_text;
 
 	void Start() {
+		// A won mission whose file names a next map opens that map (the result screen only logs it).
+		if (LoadMission.last_mission_completado_played == 1 && LoadMission.unblock_next_map != 0) {
+			SaveLoadData.saveInt("region_unlocked_" + LoadMission.unblock_next_map, 1);
+			SaveLoadData.saveInt("new_region_unblocked", LoadMission.unblock_next_map);
+		}
 		LoadMission.check_available_regions();
 		LoadMission.load_regions_names();
 		string s = "";

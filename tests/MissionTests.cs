@@ -206,6 +206,25 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void WinningTheMissionThatNamesTheNextMapOpensThatMap()
+	{
+		using (Play p = Mission(5, "wait 4")) {
+			for (int i = 0; i < 3; i++) {
+				Shoot(p, Person(i), 1.6f);
+				p.Do("wait 1");
+			}
+			p.Do("wait 2");
+			Assert.True(DeadHunter.iscompleted);
+			p.printed.Clear();
+			p.Do("tap UIFinalGame go_to_main_menu", "wait 1", "tap MenuControl load_next_scene", "wait 0.5");
+			Assert.True(p.Printed("maps_text: 1 JACKSONVILLE\n2 SAVANNAH"));
+			Assert.False(p.Printed("2 SAVANNAH LOCKED"));
+			p.Do("tap MissionsControl select_map 2");
+			Assert.True(p.Printed("missions_text: SAVANNAH\n1: 1\n"));
+		}
+	}
+
+	[Fact]
 	public void RoundsReloadOneByOneByHandAndWhenTheMagazineIsEmpty()
 	{
 		using (Play p = Mission()) {

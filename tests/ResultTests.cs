@@ -300,6 +300,12 @@ public class ResultTests
 			Assert.False(Enabled("btn_reiniciar"));
 			p.Do("tap UIFinalGame go_to_weapon_shop", "wait 0.5");
 			Assert.Equal(3, p.Find<WeaponShopControl>().ID_WEAPON);
+			// the next mission, with the player's own weapon, is no lent-weapon mission
+			p.Do("tap WeaponShopControl atras", "tap WeaponShopControl atras", "wait 1");
+			Otra(p, 1, "1 1");
+			PlayOut(p, false);
+			Assert.Null(GameObject.Find("ui_arma_cedida(Clone)"));
+			Assert.True(Enabled("btn_reiniciar"));
 
 			SaveLoadData.saveInt("partidasjugadas", 2);
 			Engine.Quit();

@@ -2606,6 +2606,7 @@ public class AutoFireCS : MonoBehaviour
         }
         else
         {
+            DeadHunter.es_arma_cedida = false;
             string temporal_nombre_prefab = "Prefabs/" + Weapon.arma_prefab_name[Weapon.id_arma_primaria] + "_game";
             weapon_object = GameObject.Instantiate(Resources.Load(temporal_nombre_prefab)) as GameObject;
             weapon_object.transform.parent = weapon_models.transform;

@@ -83,6 +83,7 @@ public class MissionDataTests
 		using (new Play()) {
 			Assert.Equal(1, Unlock(1, 5, "last_diary_day_unblocked_", 99)); // every region restarts at its first diary mission
 			Assert.True(DeadHunter.MODE_EXTREME);
+			Assert.Equal(1, LoadMission.mission_map); // still the map played, for its result
 			Assert.False(DeadHunter.MODE_EXTREMEv2);
 			Assert.True(DeadHunter.show_MODE_EXTREME);
 			Assert.Equal(1, SaveLoadData.loadInt("mode_extreme", 0));

@@ -996,6 +996,7 @@ public class LoadMission : MonoBehaviour
 	/// </summary>
 	public static void activar_mode_extreme(bool ismodeextremev2)
 	{
+		int mapa_jugado = mission_map;
 		SaveMissions.checkpath();
 
 		check_available_regions();
@@ -1018,6 +1019,7 @@ public class LoadMission : MonoBehaviour
 
 		SaveLoadData.saveInt("new_type_unblocked",0);
 		SaveLoadData.saveInt("new_region_unblocked",0);
+		mission_map = mapa_jugado;
 		
 		//OBLIGAMOS A EJECUTAR EL PRIMER TUTORIAL
 		DeadHunter.tutorial_status = 99;

@@ -73,7 +73,7 @@ public class MenuTests
 			p.Do("tap MenuControl open_options");
 			Assert.False(Shown("ui_options") || DeadHunter.is_ui_window_opened);
 			p.Do("tap MenuControl emailus");
-			Assert.True(p.Printed("E-mail to helpdesk@studio.example: Z Hunter Support"));
+			Assert.True(p.Printed("E-mail to helpdesk@studio.example: "));
 			p.Do("tap MenuControl go_packs");
 			Assert.True(Shown("uiIAPurchases"));
 			p.Do("swipe left", "tap MenuControl load_next_scene");

@@ -35,25 +35,6 @@ public class ExtrasTests
 		return GameObject.Find("person" + i).GetComponent<PersonControl2>();
 	}
 
-	static void Until(Func<bool> cond, float seconds)
-	{
-		for (int i = 0; i < seconds * 30 && !cond(); i++) Engine.Frame();
-	}
-
-	// Zoomed in, the view dragged to the point on the person, one shot.
-	static void Shoot(Play p, PersonControl2 who, float height)
-	{
-		AutoFireCS af = Af(p);
-		if (!DeadHunter.iszoom) p.Do("tap AutoFireCS cambiazoom", "wait 0.5");
-		p.Do("wait 1.2");
-		Vector3 d = who.transform.position + new Vector3(0, height, 0) - af.transform.position;
-		double yaw = Math.Atan2(d.x, d.z) * 180 / Math.PI, pitch = -Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * 180 / Math.PI;
-		double k = 0.01 * af.rotateSpeed * af.move_sensibilidad;
-		double dy = Math.IEEERemainder(yaw - af.player.eulerAngles.y, 360), dp = Math.IEEERemainder(pitch - af.player.eulerAngles.x, 360);
-		p.Do("touch down 500 400", FormattableString.Invariant($"touch move {500 + dy / k} {400 - dp / (0.5 * k)}"), "touch up");
-		p.Do("tap AutoFireCS start_dispara", "tap AutoFireCS stop_dispara");
-	}
-
 	// the tint's colour, its pulsing alpha left out
 	static Color Tinte(AutoFireCS af)
 	{
@@ -76,8 +57,8 @@ public class ExtrasTests
 			Assert.Equal(2, SaveLoadData.loadInt("bullets_hollow", 0));
 			p.Do("wait 0.1");
 			Assert.Equal(Color.red, Tinte(af));
-			Shoot(p, Person(0), 0.4f); // the legs: 40 x 0.5 x 8.1 and a critical
-			Until(() => Person(0).isdead, 3); // the last one dies when the kill cam lands
+			p.Shoot(Person(0), 0.4f); // the legs: 40 x 0.5 x 8.1 and a critical
+			Play.Until(() => Person(0).isdead, 3); // the last one dies when the kill cam lands
 			Assert.True(af.criticalhitUI.ui.activeSelf);
 			p.Do("wait 10");
 			Assert.True(p.Printed("bullets_timer_hollow: 9s") && p.Printed("bullets_timer_hollow: 1s"));
@@ -148,7 +129,7 @@ public class ExtrasTests
 			p.Do("tap AutoFireCS activate_powerup");
 			Assert.Equal(0, SaveLoadData.loadInt("dogs_received", 1));
 			dogControl dog = p.Find<dogControl>();
-			Until(() => Person(0).parado, 5);
+			Play.Until(() => Person(0).parado, 5);
 			Assert.True((dog.transform.position - Person(0).transform.position).magnitude < 1.5f);
 			Assert.True(dog.doganimation.IsPlaying("bite"));
 			Vector3 z = Person(0).transform.position;
@@ -241,7 +222,7 @@ public class ExtrasTests
 			a = h.position;
 			p.Do("wait 1");
 			Assert.Equal(1.5f, Vector3.Distance(a, h.position), 2);
-			Until(() => DeadHunter.status_game == 4, 30);
+			Play.Until(() => DeadHunter.status_game == 4, 30);
 			a = h.position;
 			p.Do("wait 1");
 			Assert.Equal(a, h.position);
@@ -252,7 +233,7 @@ public class ExtrasTests
 			Vector3 a = c.position;
 			p.Do("wait 1");
 			Assert.Equal(8f, Vector3.Distance(a, c.position), 2);
-			Until(() => DeadHunter.status_game == 4, 30);
+			Play.Until(() => DeadHunter.status_game == 4, 30);
 			a = c.position;
 			p.Do("wait 1");
 			Assert.Equal(a, c.position);
@@ -275,8 +256,8 @@ public class ExtrasTests
 			p.Do("wait 2");
 			Assert.False(id.gameObject.activeSelf);
 			Assert.Equal(0f, id.RadarMaterial.color.a);
-			Shoot(p, Person(0), 1.6f);
-			Until(() => af.fx_headshot.title.renderer.enabled, 3); // when the kill cam lands
+			p.Shoot(Person(0), 1.6f);
+			Play.Until(() => af.fx_headshot.title.renderer.enabled, 3); // when the kill cam lands
 			Assert.True(af.fx_headshot.icon.renderer.enabled);
 			p.Do("wait 1.9");
 			Assert.True(af.fx_headshot.title.renderer.enabled);
@@ -339,8 +320,8 @@ public class ExtrasTests
 			p.Do("tap pause reanudar");
 			Assert.Equal(0.5f, Time.timeScale);
 			DeadHunter.TimeScaleGame = 1f;
-			Shoot(p, Person(0), 1.6f);
-			Until(() => DeadHunter.status_game == 4, 3);
+			p.Shoot(Person(0), 1.6f);
+			Play.Until(() => DeadHunter.status_game == 4, 3);
 			p.Do("pause", "wait 0.2");
 			Assert.Null(GameObject.Find("pause"));
 			Assert.Empty(Engine.Errors);

@@ -29,32 +29,6 @@ public class MissionTests
 		return GameObject.Find("person" + i).GetComponent<PersonControl2>();
 	}
 
-	// Drags a finger so that the view turns to the point (yaw by the x drag, pitch by half the y drag).
-	static void Aim(Play p, Vector3 at)
-	{
-		AutoFireCS af = Af(p);
-		Vector3 d = at - af.transform.position;
-		double yaw = Math.Atan2(d.x, d.z) * 180 / Math.PI, pitch = -Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * 180 / Math.PI;
-		Vector3 e = af.player.eulerAngles;
-		double k = 0.01 * af.rotateSpeed * af.move_sensibilidad;
-		double dy = Math.IEEERemainder(yaw - e.y, 360), dp = Math.IEEERemainder(pitch - e.x, 360);
-		p.Do("touch down 500 400", FormattableString.Invariant($"touch move {500 + dy / k} {400 - dp / (0.5 * k)}"), "touch up");
-	}
-
-	// Zoomed in (no spread), aims at a height on the person and fires once.
-	static void Shoot(Play p, PersonControl2 who, float height)
-	{
-		if (!DeadHunter.iszoom) p.Do("tap AutoFireCS cambiazoom", "wait 0.5");
-		p.Do("wait 1.2"); // the rifle's time between shots
-		Aim(p, who.transform.position + new Vector3(0, height, 0));
-		p.Do("tap AutoFireCS start_dispara", "tap AutoFireCS stop_dispara");
-	}
-
-	static void Until(Func<bool> cond, float seconds)
-	{
-		for (int i = 0; i < seconds * 30 && !cond(); i++) Engine.Frame();
-	}
-
 	[Fact]
 	public void ChoosingAMissionShowsTheUnlockedOnesAndOpensTheTappedOne()
 	{
@@ -128,7 +102,7 @@ public class MissionTests
 	public void AShotHitsWhatIsAimedAtCountsTheKillSpendsARoundReloadsAndSwapsTheWeapon()
 	{
 		using (Play p = Mission(2, "wait 4")) {
-			Shoot(p, Person(0), 1.6f);
+			p.Shoot(Person(0), 1.6f);
 			Assert.True(Person(0).isdead);
 			Assert.False(Person(1).isdead);
 			Assert.Equal(1, DeadHunter.zombies_objetivo);
@@ -149,7 +123,7 @@ public class MissionTests
 	public void AZombieThatReachesTheHumanBitesItAndTheMissionFails()
 	{
 		using (Play p = Mission()) {
-			Until(() => DeadHunter.status_game == 4, 40);
+			Play.Until(() => DeadHunter.status_game == 4, 40);
 			Assert.True(p.Printed("ui_sms: HUMAN ATTACKED!!"));
 			Assert.Equal(1, DeadHunter.humanos_alcanzados);
 			Assert.False(DeadHunter.iscompleted);
@@ -164,7 +138,7 @@ public class MissionTests
 	public void KillingTheLastObjectivePlaysTheKillCamAndWinsUnlockingTheNextMission()
 	{
 		using (Play p = Mission()) {
-			Shoot(p, Person(0), 1.6f);
+			p.Shoot(Person(0), 1.6f);
 			Assert.NotNull(p.Find<BulletwithCam>());
 			Assert.False(Af(p).camaraplayer.enabled);
 			p.Do("wait 2");
@@ -184,14 +158,14 @@ public class MissionTests
 	{
 		using (Play p = Mission(2, "wait 4")) {
 			// power 40 against 2 x 12 (the mission's power): legs x0.5 take two shots, the head x3 one
-			Shoot(p, Person(0), 0.4f);
+			p.Shoot(Person(0), 0.4f);
 			Assert.False(Person(0).isdead);
 			Assert.Equal(20f, Person(0).damage);
-			Shoot(p, Person(0), 0.4f);
+			p.Shoot(Person(0), 0.4f);
 			Assert.True(Person(0).isdead);
 			Assert.Equal(0, DeadHunter.headshots);
 			DeadHunter.lastCriticalHit = 1; // the countdown reaching 0 forces a critical
-			Shoot(p, Person(1), 0.4f);
+			p.Shoot(Person(1), 0.4f);
 			p.Do("wait 0.5"); // the last one dies when the kill cam lands
 			Assert.True(Person(1).isdead);
 			Assert.True(Af(p).criticalhitUI.ui.activeSelf);
@@ -210,7 +184,7 @@ public class MissionTests
 	{
 		using (Play p = Mission(5, "wait 4")) {
 			for (int i = 0; i < 3; i++) {
-				Shoot(p, Person(i), 1.6f);
+				p.Shoot(Person(i), 1.6f);
 				p.Do("wait 1");
 			}
 			p.Do("wait 2");
@@ -251,17 +225,17 @@ public class MissionTests
 	public void TheHumansAllowedMayBeBittenPastThemOrOnShootingAHumanTheMissionFails()
 	{
 		using (Play p = Mission(3)) { // two human losses allowed
-			Until(() => DeadHunter.humanos_alcanzados == 1, 40);
+			Play.Until(() => DeadHunter.humanos_alcanzados == 1, 40);
 			p.Do("wait 0.5");
 			Assert.Equal(2, DeadHunter.status_game);
 			Assert.True(p.Printed("humans_uipanel_counter: 1"));
 			Assert.True(p.Printed("zombies_uipanel_counter: 3")); // the bitten human turned zombie
-			Until(() => DeadHunter.status_game == 4, 20);
+			Play.Until(() => DeadHunter.status_game == 4, 20);
 			Assert.Equal(2, DeadHunter.humanos_alcanzados);
 			Assert.False(DeadHunter.iscompleted);
 		}
 		using (Play p = Mission()) {
-			Shoot(p, Person(1), 1.1f);
+			p.Shoot(Person(1), 1.1f);
 			Assert.Equal(4, DeadHunter.status_game);
 			Assert.True(DeadHunter.has_disparado_humano);
 			Assert.False(DeadHunter.iscompleted);

@@ -69,6 +69,33 @@ public class Play : IDisposable
 		return printed.Exists(p => p.Contains(text));
 	}
 
+	/// <summary>Drags a finger so that the mission's view turns to the point (yaw by the x drag, pitch by half the y drag).</summary>
+	public void Aim(Vector3 at)
+	{
+		AutoFireCS af = Find<AutoFireCS>();
+		Vector3 d = at - af.transform.position;
+		double yaw = Math.Atan2(d.x, d.z) * 180 / Math.PI, pitch = -Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * 180 / Math.PI;
+		Vector3 e = af.player.eulerAngles;
+		double k = 0.01 * af.rotateSpeed * af.move_sensibilidad;
+		double dy = Math.IEEERemainder(yaw - e.y, 360), dp = Math.IEEERemainder(pitch - e.x, 360);
+		Do("touch down 500 400", FormattableString.Invariant($"touch move {500 + dy / k} {400 - dp / (0.5 * k)}"), "touch up");
+	}
+
+	/// <summary>Zoomed in (no spread), aims at a height on the person and fires once.</summary>
+	public void Shoot(PersonControl2 who, float height)
+	{
+		if (!DeadHunter.iszoom) Do("tap AutoFireCS cambiazoom", "wait 0.5");
+		Do("wait 1.2"); // the rifle's time between shots
+		Aim(who.transform.position + new Vector3(0, height, 0));
+		Do("tap AutoFireCS start_dispara", "tap AutoFireCS stop_dispara");
+	}
+
+	/// <summary>Runs frames until the condition holds, for at most that much game time.</summary>
+	public static void Until(Func<bool> cond, float seconds)
+	{
+		for (int i = 0; i < seconds * 30 && !cond(); i++) Engine.Frame();
+	}
+
 	public T Find<T>() where T : UnityEngine.Object
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();

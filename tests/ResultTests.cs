@@ -24,26 +24,12 @@ public class ResultTests
 		p.Do("tap MenuControl load_next_scene", "wait 0.5", "tap MissionsControl select_map " + map, "tap MissionsControl play " + mision, "wait 0.5");
 	}
 
-	// Zoomed in, aimed by a finger's drag at a height on the person, one shot.
-	static void Shoot(Play p, PersonControl2 who, float height)
-	{
-		AutoFireCS af = p.Find<AutoFireCS>();
-		if (!DeadHunter.iszoom) p.Do("tap AutoFireCS cambiazoom", "wait 0.5");
-		p.Do("wait 1.2");
-		Vector3 d = who.transform.position + new Vector3(0, height, 0) - af.transform.position, e = af.player.eulerAngles;
-		double k = 0.01 * af.rotateSpeed * af.move_sensibilidad;
-		double dy = Math.IEEERemainder(Math.Atan2(d.x, d.z) * 180 / Math.PI - e.y, 360);
-		double dp = Math.IEEERemainder(-Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * 180 / Math.PI - e.x, 360);
-		p.Do("touch down 500 400", FormattableString.Invariant($"touch move {500 + dy / k} {400 - dp / (0.5 * k)}"), "touch up");
-		p.Do("tap AutoFireCS start_dispara", "tap AutoFireCS stop_dispara");
-	}
-
 	// Headshots every zombie left (won); without shots a zombie bites the human (lost). Then the result's reveal.
 	static void PlayOut(Play p, bool win = true)
 	{
 		if (win)
 			foreach (PersonControl2 z in UnityEngine.Object.FindObjectsOfType<PersonControl2>())
-				if (!z.ishuman && !z.isdead) Shoot(p, z, 1.6f);
+				if (!z.ishuman && !z.isdead) p.Shoot(z, 1.6f);
 		for (int i = 0; i < 40 * 30 && DeadHunter.status_game != 4; i++) Engine.Frame();
 		p.Do("wait 3");
 	}
@@ -114,7 +100,7 @@ public class ResultTests
 			Assert.True(Enabled("btn_reiniciar"));
 
 			p.Do("tap UIFinalGame reiniciar", "wait 1");
-			Shoot(p, GameObject.Find("person1").GetComponent<PersonControl2>(), 1.1f);
+			p.Shoot(GameObject.Find("person1").GetComponent<PersonControl2>(), 1.1f);
 			PlayOut(p, false);
 			Assert.True(p.Printed("final_text: YOU SHOT A HUMAN"));
 			Assert.Equal(2, Metricas.played_mission_completada);

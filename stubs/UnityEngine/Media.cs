@@ -39,7 +39,6 @@ namespace UnityEngine
 		public bool enabled { get { return _enabled; } set { _enabled = value; } }
 		internal override bool live_enabled { get { return _enabled; } }
 		internal override void CloneFrom(Component src) { own = false; }
-		public Material sharedMaterial { get { return mats.Length > 0 ? mats[0] : null; } set { mats = new Material[] { value }; own = false; } }
 		public Material material
 		{
 			get { Own(); return mats[0]; }
@@ -193,7 +192,6 @@ namespace UnityEngine
 		}
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } queue.Clear(); }
 		public void Stop(string name) { AnimationState s = Get(name); if (s != null) { s.enabled = false; s.time = 0; } }
-		public void Sample() { }
 
 		internal void Advance(float dt)
 		{

@@ -7,18 +7,9 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		int m;
-		static List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
 		public int value { get { return m; } set { m = value; } }
 		public static implicit operator int(LayerMask l) { return l.m; }
 		public static implicit operator LayerMask(int v) { LayerMask l; l.m = v; return l; }
-		// User layers are numbered from 8 in the order their names are first asked for.
-		public static int NameToLayer(string n)
-		{
-			if (string.IsNullOrEmpty(n)) return -1;
-			int i = names.IndexOf(n);
-			if (i < 0 && names.Count < 32) { names.Add(n); i = names.Count - 1; }
-			return i;
-		}
 	}
 
 	public struct RaycastHit
@@ -33,7 +24,6 @@ namespace UnityEngine
 	{
 		bool _enabled = true;
 		public bool enabled { get { return _enabled; } set { _enabled = value; } }
-		public bool isTrigger;
 		internal override bool live_enabled { get { return _enabled; } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		internal static Bounds Box(Transform t, Vector3 c, Vector3 s)
@@ -151,30 +141,11 @@ namespace UnityEngine
 		public float aspect { get { return pixelHeight == 0 ? 1 : pixelWidth / pixelHeight; } }
 		float Tan { get { return (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
 
-		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3((p.x - rect.x * Screen.width) / pixelWidth, (p.y - rect.y * Screen.height) / pixelHeight, p.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * pixelWidth + rect.x * Screen.width, v.y * pixelHeight + rect.y * Screen.height, v.z); }
-		public Ray ViewportPointToRay(Vector3 v)
-		{
-			float x = 2 * v.x - 1, y = 2 * v.y - 1;
-			Vector3 o, d;
-			if (orthographic) { o = new Vector3(x * orthographicSize * aspect, y * orthographicSize, nearClipPlane); d = Vector3.forward; }
-			else { d = new Vector3(x * Tan * aspect, y * Tan, 1); o = d * nearClipPlane; }
-			return new Ray(transform.TransformPoint(o), transform.rotation * d);
-		}
-		public Ray ScreenPointToRay(Vector3 p) { return ViewportPointToRay(ScreenToViewportPoint(p)); }
 		public Vector3 ViewportToWorldPoint(Vector3 v)
 		{
 			float x = 2 * v.x - 1, y = 2 * v.y - 1, z = v.z;
 			Vector3 l = orthographic ? new Vector3(x * orthographicSize * aspect, y * orthographicSize, z) : new Vector3(x * Tan * aspect * z, y * Tan * z, z);
 			return transform.position + transform.rotation * l;
 		}
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
-		public Vector3 WorldToViewportPoint(Vector3 w)
-		{
-			Vector3 l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
-			if (orthographic) return new Vector3(l.x / (orthographicSize * aspect) * 0.5f + 0.5f, l.y / orthographicSize * 0.5f + 0.5f, l.z);
-			return new Vector3(l.x / (l.z * Tan * aspect) * 0.5f + 0.5f, l.y / (l.z * Tan) * 0.5f + 0.5f, l.z);
-		}
-		public Vector3 WorldToScreenPoint(Vector3 w) { return ViewportToScreenPoint(WorldToViewportPoint(w)); }
 	}
 }

@@ -58,7 +58,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return D.ContainsKey(key); }
 		public static void DeleteKey(string key) { D.Remove(key); }
-		public static void DeleteAll() { D.Clear(); }
 		public static void SetInt(string key, int value) { D[key] = value; }
 		public static void SetFloat(string key, float value) { D[key] = value; }
 		public static void SetString(string key, string value) { D[key] = value ?? ""; }

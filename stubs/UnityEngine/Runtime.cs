@@ -169,7 +169,6 @@ namespace UnityEngine
 			if (type != typeof(TextAsset) && type != typeof(Object)) return null;
 			return files.TryGetValue(Path.GetFileName(name), out d) ? new TextAsset(Path.GetFileName(name), d) : null;
 		}
-		public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
 	}
 
 	public static class Caching

@@ -64,7 +64,6 @@ namespace UnityEngine
 		}
 		public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public Transform Find(string path)
 		{
 			Transform t = this;

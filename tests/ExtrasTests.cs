@@ -25,16 +25,6 @@ public class ExtrasTests
 		SaveLoadData.saveInt("last_special_day_unblocked_1", 4);
 	}
 
-	static AutoFireCS Af(Play p)
-	{
-		return p.Find<AutoFireCS>();
-	}
-
-	static PersonControl2 Person(int i)
-	{
-		return GameObject.Find("person" + i).GetComponent<PersonControl2>();
-	}
-
 	// the tint's colour, its pulsing alpha left out
 	static Color Tinte(AutoFireCS af)
 	{
@@ -46,7 +36,7 @@ public class ExtrasTests
 	public void HollowBulletsAreAskedThenKillWithACriticalForTheirTimeAndTheCountIsSaved()
 	{
 		using (Play p = Mission()) {
-			AutoFireCS af = Af(p);
+			AutoFireCS af = p.Find<AutoFireCS>();
 			p.Do("tap AutoFireCS activate_bullet_hollow");
 			Assert.True(af.ui_aceptar_powerup.activeSelf);
 			Assert.Equal(0f, Time.timeScale);
@@ -57,8 +47,8 @@ public class ExtrasTests
 			Assert.Equal(2, SaveLoadData.loadInt("bullets_hollow", 0));
 			p.Do("wait 0.1");
 			Assert.Equal(Color.red, Tinte(af));
-			p.Shoot(Person(0), 0.4f); // the legs: 40 x 0.5 x 8.1 and a critical
-			Play.Until(() => Person(0).isdead, 3); // the last one dies when the kill cam lands
+			p.Shoot(Play.Person(0), 0.4f); // the legs: 40 x 0.5 x 8.1 and a critical
+			Play.Until(() => Play.Person(0).isdead, 3); // the last one dies when the kill cam lands
 			Assert.True(af.criticalhitUI.ui.activeSelf);
 			p.Do("wait 10");
 			Assert.True(p.Printed("bullets_timer_hollow: 9s") && p.Printed("bullets_timer_hollow: 1s"));
@@ -71,23 +61,23 @@ public class ExtrasTests
 	public void TheSpankyBarSlowsAndTintsTheZombiesForItsTimeThenAllIsBack()
 	{
 		using (Play p = Mission(null, "1 1", "wait 3")) {
-			AutoFireCS af = Af(p);
+			AutoFireCS af = p.Find<AutoFireCS>();
 			int n = SaveLoadData.loadInt("spankys", 0);
 			p.Do("tap AutoFireCS activate_spanky", "tap AutoFireCS activate_powerup");
 			Assert.Equal(n - 1, SaveLoadData.loadInt("spankys", 0));
-			Vector3 z = Person(0).transform.position;
+			Vector3 z = Play.Person(0).transform.position;
 			p.Do("wait 1");
-			Assert.Equal(0.15f, Vector3.Distance(z, Person(0).transform.position), 2); // 0.5 a second x 0.3
-			Assert.Equal(new Color(1f, 0.6f, 0.2f), Person(0).GetComponentInChildren<Renderer>().material.color);
+			Assert.Equal(0.15f, Vector3.Distance(z, Play.Person(0).transform.position), 2); // 0.5 a second x 0.3
+			Assert.Equal(new Color(1f, 0.6f, 0.2f), Play.Person(0).GetComponentInChildren<Renderer>().material.color);
 			Assert.Equal(new Color(0.4f, 0.8f, 1f), Tinte(af));
 			p.Do("wait 8.8");
 			Assert.True(af.fx_freeze.activeSelf);
 			p.Do("wait 0.3");
 			Assert.False(af.fx_freeze.activeSelf);
-			Assert.Equal(Color.white, Person(0).GetComponentInChildren<Renderer>().material.color);
-			z = Person(0).transform.position;
+			Assert.Equal(Color.white, Play.Person(0).GetComponentInChildren<Renderer>().material.color);
+			z = Play.Person(0).transform.position;
 			p.Do("wait 1");
-			Assert.Equal(0.5f, Vector3.Distance(z, Person(0).transform.position), 2);
+			Assert.Equal(0.5f, Vector3.Distance(z, Play.Person(0).transform.position), 2);
 			Assert.Empty(Engine.Errors);
 		}
 	}
@@ -96,7 +86,7 @@ public class ExtrasTests
 	public void ARadarCellShowsThePersonsInPlaceOfTheWeaponForItsTime()
 	{
 		using (Play p = Mission()) {
-			AutoFireCS af = Af(p);
+			AutoFireCS af = p.Find<AutoFireCS>();
 			p.Do("tap AutoFireCS activate_radar", "tap AutoFireCS activate_powerup", "wait 0.2");
 			Assert.True(p.Printed("radar_text: 2"));
 			Assert.Equal(2, SaveLoadData.loadInt("radarcells", 0));
@@ -104,16 +94,16 @@ public class ExtrasTests
 			Assert.True(af.weapon_object_radar.activeSelf);
 			Assert.False(af.weapon_object.activeSelf);
 			Assert.False(af.btn_fire.activeSelf);
-			Assert.True(Person(0).congelado);
-			Assert.Equal(Color.red, Person(0).GetComponentInChildren<Renderer>().material.color);
-			Assert.Equal(Color.green, Person(1).GetComponentInChildren<Renderer>().material.color);
+			Assert.True(Play.Person(0).congelado);
+			Assert.Equal(Color.red, Play.Person(0).GetComponentInChildren<Renderer>().material.color);
+			Assert.Equal(Color.green, Play.Person(1).GetComponentInChildren<Renderer>().material.color);
 			p.Do("wait 10.5");
 			Assert.True(p.Printed("radar_timer_text: 1s"));
 			Assert.False(af.weapon_object_radar.activeSelf);
 			Assert.True(af.weapon_object.activeSelf);
 			Assert.True(af.btn_fire.activeSelf);
-			Assert.False(Person(0).congelado);
-			Assert.Equal(Color.white, Person(0).GetComponentInChildren<Renderer>().material.color);
+			Assert.False(Play.Person(0).congelado);
+			Assert.Equal(Color.white, Play.Person(0).GetComponentInChildren<Renderer>().material.color);
 			Assert.Empty(Engine.Errors);
 		}
 	}
@@ -122,22 +112,22 @@ public class ExtrasTests
 	public void AHelperDogRunsToTheZombieAndBitesItAndWithNoDogLeftTheLogInNoticeOpens()
 	{
 		using (Play p = Mission(() => SaveLoadData.saveInt("dogs_received", 1))) {
-			AutoFireCS af = Af(p);
+			AutoFireCS af = p.Find<AutoFireCS>();
 			p.Do("tap AutoFireCS activate_dog_helper");
 			Assert.True(p.Printed("aceptar_powerup_text: ARE YOU SURE YOU WANT TO USE A HELPER DOG?"));
 			Assert.Equal(0f, Time.timeScale);
 			p.Do("tap AutoFireCS activate_powerup");
 			Assert.Equal(0, SaveLoadData.loadInt("dogs_received", 1));
 			dogControl dog = p.Find<dogControl>();
-			Play.Until(() => Person(0).parado, 5);
-			Assert.True((dog.transform.position - Person(0).transform.position).magnitude < 1.5f);
+			Play.Until(() => Play.Person(0).parado, 5);
+			Assert.True((dog.transform.position - Play.Person(0).transform.position).magnitude < 1.5f);
 			Assert.True(dog.doganimation.IsPlaying("bite"));
-			Vector3 z = Person(0).transform.position;
+			Vector3 z = Play.Person(0).transform.position;
 			p.Do("wait 4");
-			Assert.Equal(z, Person(0).transform.position); // held while bitten
+			Assert.Equal(z, Play.Person(0).transform.position); // held while bitten
 			p.Do("wait 5");
 			Assert.False(dog.gameObject.activeSelf);
-			Assert.NotEqual(z, Person(0).transform.position);
+			Assert.NotEqual(z, Play.Person(0).transform.position);
 			p.Do("tap AutoFireCS activate_dog_helper");
 			Assert.True(p.Printed("mensaje: REQUEST FREE DOGS TO YOUR FACEBOOK FRIENDS IN THE MAIN MENU"));
 			Assert.Equal(0f, Time.timeScale);
@@ -154,7 +144,7 @@ public class ExtrasTests
 	public void WithNoneLeftTheBuyPanelAsksThePriceEnoughGoldBuysAndUsesItTooLittleOpensTheStore()
 	{
 		using (Play p = Mission(() => { SaveLoadData.saveInt("spankys", 0); SaveLoadData.saveInt("bullets_hollow", 0); SaveLoadData.saveInt("gold", 7); })) {
-			AutoFireCS af = Af(p);
+			AutoFireCS af = p.Find<AutoFireCS>();
 			p.Do("tap AutoFireCS activate_spanky");
 			Assert.True(af.ui_comprar_mas.activeSelf);
 			Assert.Equal(0f, Time.timeScale);
@@ -189,14 +179,14 @@ public class ExtrasTests
 			Assert.Equal(99, DeadHunter.status_game);
 			Assert.True(p.Printed("zombieslefttext: 1 zombie left"));
 			Assert.True(p.Printed("mission_description: Kill one zombie before a human dies"));
-			Vector3 z = Person(0).transform.position;
+			Vector3 z = Play.Person(0).transform.position;
 			p.Do("wait 2");
-			Assert.Equal(z, Person(0).transform.position);
+			Assert.Equal(z, Play.Person(0).transform.position);
 			p.Do("tap pause reanudar", "wait 0.5");
 			Assert.Equal(1f, Time.timeScale);
 			Assert.Equal(2, DeadHunter.status_game);
 			Assert.Null(GameObject.Find("pause"));
-			Assert.NotEqual(z, Person(0).transform.position);
+			Assert.NotEqual(z, Play.Person(0).transform.position);
 			p.Do("pause", "resume", "wait 0.2");
 			Assert.Equal(0f, Time.timeScale);
 			p.Do("tap pause menuprincipal", "wait 0.5");
@@ -211,7 +201,7 @@ public class ExtrasTests
 	public void TheHelicopterCarriesThePlayerAndTheCarDrivesBothSlowedByTheSpankyAndStoppedAtTheEnd()
 	{
 		using (Play p = Mission(Especiales, "3 3", "wait 4.5")) {
-			AutoFireCS af = Af(p);
+			AutoFireCS af = p.Find<AutoFireCS>();
 			Transform h = p.Find<HelicopterController>().transform;
 			Assert.Equal(2, DeadHunter.status_game);
 			Vector3 a = h.position;
@@ -245,7 +235,7 @@ public class ExtrasTests
 	public void EffectsPlaceTheWeatherLightFadeTheRadarOverlayAndShowTheHeadshotPopUp()
 	{
 		using (Play p = Mission()) {
-			AutoFireCS af = Af(p);
+			AutoFireCS af = p.Find<AutoFireCS>();
 			LightVolumeWeather lw = p.Find<LightVolumeWeather>();
 			Assert.Equal(lw.weathers_pos[0].position, lw.trlight.position); // sunny
 			Assert.Equal(0.3f, lw.shadow_volume.ShadowColor.a);
@@ -256,7 +246,7 @@ public class ExtrasTests
 			p.Do("wait 2");
 			Assert.False(id.gameObject.activeSelf);
 			Assert.Equal(0f, id.RadarMaterial.color.a);
-			p.Shoot(Person(0), 1.6f);
+			p.Shoot(Play.Person(0), 1.6f);
 			Play.Until(() => af.fx_headshot.title.renderer.enabled, 3); // when the kill cam lands
 			Assert.True(af.fx_headshot.icon.renderer.enabled);
 			p.Do("wait 1.9");
@@ -271,7 +261,7 @@ public class ExtrasTests
 	public void APowerUpLastsItsTimeIsNotTakenTwiceAtOnceAndTheSpankyKeepsTheRadarOff()
 	{
 		using (Play p = Mission()) {
-			AutoFireCS af = Af(p);
+			AutoFireCS af = p.Find<AutoFireCS>();
 			int n = SaveLoadData.loadInt("bullets_hollow", 0), r = SaveLoadData.loadInt("radarcells", 0);
 			p.Do("tap AutoFireCS activate_bullet_hollow", "tap AutoFireCS activate_powerup", "tap AutoFireCS activate_bullet_hollow");
 			Assert.Equal(1f, Time.timeScale); // the second press, while on, asks nothing
@@ -320,7 +310,7 @@ public class ExtrasTests
 			p.Do("tap pause reanudar");
 			Assert.Equal(0.5f, Time.timeScale);
 			DeadHunter.TimeScaleGame = 1f;
-			p.Shoot(Person(0), 1.6f);
+			p.Shoot(Play.Person(0), 1.6f);
 			Play.Until(() => DeadHunter.status_game == 4, 3);
 			p.Do("pause", "wait 0.2");
 			Assert.Null(GameObject.Find("pause"));
@@ -332,7 +322,7 @@ public class ExtrasTests
 	public void APopUpShownAgainWithinItsTimeStaysItsFullTimeFromTheLastShow()
 	{
 		using (Play p = Mission()) {
-			AutoFireCS af = Af(p);
+			AutoFireCS af = p.Find<AutoFireCS>();
 			p.Do("tap CriticalHitUI show", "wait 1", "tap CriticalHitUI show", "wait 1");
 			Assert.True(af.criticalhitUI.ui.activeSelf);
 			p.Do("wait 0.6");

@@ -19,16 +19,6 @@ public class MissionTests
 		return p;
 	}
 
-	static AutoFireCS Af(Play p)
-	{
-		return p.Find<AutoFireCS>();
-	}
-
-	static PersonControl2 Person(int i)
-	{
-		return GameObject.Find("person" + i).GetComponent<PersonControl2>();
-	}
-
 	[Fact]
 	public void ChoosingAMissionShowsTheUnlockedOnesAndOpensTheTappedOne()
 	{
@@ -50,7 +40,7 @@ public class MissionTests
 	public void TheMissionStartsOnItsSpawnWithItsWeaponAndPanelsPlaysTheIntroAndSetsTheZombiesGoing()
 	{
 		using (Play p = Mission(2)) {
-			AutoFireCS af = Af(p);
+			AutoFireCS af = p.Find<AutoFireCS>();
 			Assert.Equal(new Vector3(0, 1.6f, 4), af.player.position); // spawn 1
 			Assert.Equal("rifle_hunting_game(Clone)", af.weapon_object.name);
 			Assert.True(af.weapon_object.activeSelf);
@@ -60,12 +50,12 @@ public class MissionTests
 			Assert.False(af.humans_uipanel_obj.activeSelf); // one human loss allowed: no panel
 			Assert.True(GameObject.Find("PathSpawnsCameras/CameraCuerda").GetComponent<Camera>().enabled);
 			Assert.False(af.camaraplayer.enabled);
-			Vector3 z = Person(0).transform.position;
+			Vector3 z = Play.Person(0).transform.position;
 			p.Do("wait 4");
 			Assert.True(af.camaraplayer.enabled);
 			Assert.Equal(2, DeadHunter.status_game);
 			p.Do("wait 2");
-			Assert.NotEqual(z, Person(0).transform.position);
+			Assert.NotEqual(z, Play.Person(0).transform.position);
 			Assert.True(p.Printed("tutorial_text: "));
 			Assert.Empty(Engine.Errors);
 		}
@@ -75,7 +65,7 @@ public class MissionTests
 	public void DraggingAimsMovingStaysWithinTheSpawnAndZoomFollowsTheSlider()
 	{
 		using (Play p = Mission()) {
-			AutoFireCS af = Af(p);
+			AutoFireCS af = p.Find<AutoFireCS>();
 			p.Do("touch down 500 400", "touch move 1500 400", "touch up");
 			Assert.Equal(190f, af.player.eulerAngles.y, 1); // 1000 px across: 10 degrees
 			p.Do("tap AutoFireCS StartMoveLeft", "wait 1", "tap AutoFireCS StopMove");
@@ -102,16 +92,16 @@ public class MissionTests
 	public void AShotHitsWhatIsAimedAtCountsTheKillSpendsARoundReloadsAndSwapsTheWeapon()
 	{
 		using (Play p = Mission(2, "wait 4")) {
-			p.Shoot(Person(0), 1.6f);
-			Assert.True(Person(0).isdead);
-			Assert.False(Person(1).isdead);
+			p.Shoot(Play.Person(0), 1.6f);
+			Assert.True(Play.Person(0).isdead);
+			Assert.False(Play.Person(1).isdead);
 			Assert.Equal(1, DeadHunter.zombies_objetivo);
 			Assert.Equal(1, DeadHunter.headshots);
 			Assert.True(p.Printed("gui_bullets_remain: 4/5"));
 			p.Do("wait 0.5");
 			Assert.True(p.Printed("zombies_uipanel_counter: 1"));
 			p.Do("tap AutoFireCS cambiazoom", "wait 0.5", "tap AutoFireCS recarga_manual", "wait 0.8");
-			Assert.Equal(5, Af(p).bullets_remain); // 0.25 s + 0.5 s a round
+			Assert.Equal(5, p.Find<AutoFireCS>().bullets_remain); // 0.25 s + 0.5 s a round
 			p.Do("wait 0.5", "tap AutoFireCS swap_weapon", "wait 1");
 			Assert.Equal(Weapon.id_arma_secundaria, Weapon.id_arma_selected);
 			Assert.True(p.Printed("gui_bullets_remain: 8/8"));
@@ -138,9 +128,9 @@ public class MissionTests
 	public void KillingTheLastObjectivePlaysTheKillCamAndWinsUnlockingTheNextMission()
 	{
 		using (Play p = Mission()) {
-			p.Shoot(Person(0), 1.6f);
+			p.Shoot(Play.Person(0), 1.6f);
 			Assert.NotNull(p.Find<BulletwithCam>());
-			Assert.False(Af(p).camaraplayer.enabled);
+			Assert.False(p.Find<AutoFireCS>().camaraplayer.enabled);
 			p.Do("wait 2");
 			Assert.Equal(4, DeadHunter.status_game);
 			Assert.True(DeadHunter.iscompleted);
@@ -158,17 +148,17 @@ public class MissionTests
 	{
 		using (Play p = Mission(2, "wait 4")) {
 			// power 40 against 2 x 12 (the mission's power): legs x0.5 take two shots, the head x3 one
-			p.Shoot(Person(0), 0.4f);
-			Assert.False(Person(0).isdead);
-			Assert.Equal(20f, Person(0).damage);
-			p.Shoot(Person(0), 0.4f);
-			Assert.True(Person(0).isdead);
+			p.Shoot(Play.Person(0), 0.4f);
+			Assert.False(Play.Person(0).isdead);
+			Assert.Equal(20f, Play.Person(0).damage);
+			p.Shoot(Play.Person(0), 0.4f);
+			Assert.True(Play.Person(0).isdead);
 			Assert.Equal(0, DeadHunter.headshots);
 			DeadHunter.lastCriticalHit = 1; // the countdown reaching 0 forces a critical
-			p.Shoot(Person(1), 0.4f);
+			p.Shoot(Play.Person(1), 0.4f);
 			p.Do("wait 0.5"); // the last one dies when the kill cam lands
-			Assert.True(Person(1).isdead);
-			Assert.True(Af(p).criticalhitUI.ui.activeSelf);
+			Assert.True(Play.Person(1).isdead);
+			Assert.True(p.Find<AutoFireCS>().criticalhitUI.ui.activeSelf);
 			Assert.Equal(DeadHunter.MaxlastCriticalHit, DeadHunter.lastCriticalHit);
 			p.Do("wait 1.5");
 			Assert.True(DeadHunter.iscompleted);
@@ -184,7 +174,7 @@ public class MissionTests
 	{
 		using (Play p = Mission(5, "wait 4")) {
 			for (int i = 0; i < 3; i++) {
-				p.Shoot(Person(i), 1.6f);
+				p.Shoot(Play.Person(i), 1.6f);
 				p.Do("wait 1");
 			}
 			p.Do("wait 2");
@@ -202,7 +192,7 @@ public class MissionTests
 	public void RoundsReloadOneByOneByHandAndWhenTheMagazineIsEmpty()
 	{
 		using (Play p = Mission()) {
-			AutoFireCS af = Af(p);
+			AutoFireCS af = p.Find<AutoFireCS>();
 			p.Do("touch down 500 400", "touch move 500 4400", "touch up"); // into the sky
 			for (int i = 0; i < 2; i++) p.Do("wait 1.2", "tap AutoFireCS start_dispara", "tap AutoFireCS stop_dispara");
 			Assert.Equal(3, af.bullets_remain);
@@ -235,7 +225,7 @@ public class MissionTests
 			Assert.False(DeadHunter.iscompleted);
 		}
 		using (Play p = Mission()) {
-			p.Shoot(Person(1), 1.1f);
+			p.Shoot(Play.Person(1), 1.1f);
 			Assert.Equal(4, DeadHunter.status_game);
 			Assert.True(DeadHunter.has_disparado_humano);
 			Assert.False(DeadHunter.iscompleted);

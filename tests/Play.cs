@@ -90,6 +90,12 @@ public class Play : IDisposable
 		Do("tap AutoFireCS start_dispara", "tap AutoFireCS stop_dispara");
 	}
 
+	/// <summary>The mission's person of that index (persons are named person&lt;index&gt;).</summary>
+	public static PersonControl2 Person(int i)
+	{
+		return GameObject.Find("person" + i).GetComponent<PersonControl2>();
+	}
+
 	/// <summary>Runs frames until the condition holds, for at most that much game time.</summary>
 	public static void Until(Func<bool> cond, float seconds)
 	{

@@ -326,6 +326,7 @@ public class ResultTests
 				Assert.Equal("ServerMaps", Application.loadedLevelName);
 			}
 			Assert.Equal(0, SaveLoadData.loadInt("partidasjugadas", 0));
+			Assert.Empty(Engine.Errors);
 		}
 	}
 

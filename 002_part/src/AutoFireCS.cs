@@ -2451,8 +2451,8 @@ public class AutoFireCS : MonoBehaviour
         {
             newpanel.name = "UIFinalGame";
         }
-        // The next mission is unlocked only on a win outside level-test mode.
-        if (DeadHunter.iscompleted && !DeadHunter.MODE_LEVEL_TEST)
+        // The next mission is unlocked only on a campaign win: not in level-test mode nor on a community level.
+        if (DeadHunter.iscompleted && !DeadHunter.MODE_LEVEL_TEST && !DeadHunter.MODE_TEST_LOCALMISSION)
         {
             LoadMission.unlock_next_mission();
         }

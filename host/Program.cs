@@ -8,14 +8,24 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		Table.Register();
-		Application.LoadLevel(Table.BootScene);
-		Engine.Frame();
+		Start(args);
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			if (!Command(line)) break;
 		}
 		Engine.Quit();
+	}
+
+	/// <summary>Registers the table and loads the boot scene; a level code (the link the app was opened with) goes to the community levels.</summary>
+	public static void Start(string[] args)
+	{
+		if (args.Length > 0) {
+			DeadHunter.downloadFromURL = true;
+			DeadHunter.URLLevel = args[0];
+		}
+		Table.Register();
+		Application.LoadLevel(Table.BootScene);
+		Engine.Frame();
 	}
 
 	/// <summary>Runs one command line; false on quit.</summary>

@@ -86,6 +86,30 @@ public class LevelsTests : IDisposable
 	}
 
 	[Fact]
+	public void ALevelLinkOpensTheLevelsAtALaterStartAndItsWinLeavesTheCampaignAlone()
+	{
+		File.WriteAllText(folder + "/AB12.txt", Level(1, "Gate", "", 0, 0, 10));
+		using (Play p = new Play()) {
+			p.Do("wait 3");
+			Engine.Quit();
+			p.Restart("AB12");
+			DeadHunter.ZHunterEditorURL = server.Urls.First() + "/";
+			int progress = SaveLoadData.loadInt("last_diary_day_unblocked_1", 0);
+			p.Do("wait 4");
+			Assert.True(p.Printed("scene: ServerMaps"));
+			Assert.False(p.Printed("scene: main"));
+			Assert.Equal("room2", Application.loadedLevelName);
+			p.Shoot(Play.Person(0), 1.6f);
+			p.Do("wait 5");
+			Assert.True(p.Printed("final_text: MISSION COMPLETED"));
+			Assert.Equal(progress, SaveLoadData.loadInt("last_diary_day_unblocked_1", 0));
+			p.Do("tap UIFinalGame go_to_main_menu", "wait 1");
+			Assert.Equal("ServerMaps", Application.loadedLevelName);
+			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
 	public void ALevelPlayedFromHereComesBackFromThePauseScreenAndFromTheResultScreen()
 	{
 		File.WriteAllText(folder + "/AB12.txt", Level(1, "Gate", "", 0, 0, 10));

@@ -46,16 +46,14 @@ public class Play : IDisposable
 		Restart();
 	}
 
-	/// <summary>The program started anew on the same save: the engine and the game's static state as at launch.</summary>
-	public void Restart()
+	/// <summary>The program started anew on the same save (with the start's arguments): the engine and the game's static state as at launch.</summary>
+	public void Restart(params string[] args)
 	{
 		Engine.Reset();
 		foreach (KeyValuePair<FieldInfo, object> f in launch) f.Key.SetValue(null, Copy(f.Value));
 		printed.Clear();
 		Engine.Print = s => printed.Add(s);
-		Table.Register();
-		Application.LoadLevel(Table.BootScene);
-		Engine.Frame();
+		Program.Start(args);
 	}
 
 	/// <summary>Runs host commands, one a line.</summary>

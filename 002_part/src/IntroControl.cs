@@ -354,11 +354,11 @@ public class IntroControl : MonoBehaviour
 			LoadMission.busca_misiones_existentes(1);
 			LoadMission.last_type_mission_selected=1;
 
-			// A first run goes to the tutorial mission and any later run goes to the menu. Both
-			// wait one second.
+			// A first run goes to the tutorial mission and any later run goes to the menu, or to the
+			// community levels when a level link opened the app. All wait one second.
 			Invoke ("nexttutorial",1);
 		} else {
-			Invoke ("next",1);
+			Invoke (DeadHunter.downloadFromURL ? "nextDownloadScene" : "next",1);
 		}
 
 		EtceteraAndroid.cancelAllNotifications();

@@ -43,6 +43,7 @@ public class Play : IDisposable
 	public Play()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", save);
+		Application.systemLanguage = SystemLanguage.English; // the tests read the English texts, whatever the machine's language
 		Restart();
 	}
 

@@ -24,7 +24,18 @@ namespace UnityEngine
 		public static int targetFrameRate = -1;
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static SystemLanguage systemLanguage = SystemLanguage.English;
+		// The device's language setting: the machine's LANG (es, fr, it, de, else English).
+		public static SystemLanguage systemLanguage = Language(Environment.GetEnvironmentVariable("LANG") ?? "");
+		static SystemLanguage Language(string lang)
+		{
+			switch (lang.Length < 2 ? "" : lang.Substring(0, 2)) {
+			case "es": return SystemLanguage.Spanish;
+			case "fr": return SystemLanguage.French;
+			case "it": return SystemLanguage.Italian;
+			case "de": return SystemLanguage.German;
+			}
+			return SystemLanguage.English;
+		}
 		public static string persistentDataPath
 		{
 			get

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The missions scene: the maps found and unlocked, the chosen map's unlocked missions of each type,
-/// and playing the one tapped (a heart spent, the scene loaded through the loading overlay).
+/// and playing the one tapped if it is the type's next (a heart spent, the scene loaded through the loading overlay).
 /// </summary>
 public class MissionsControl : MonoBehaviour {
 	public tk2dTextMesh maps_text;
@@ -29,11 +29,15 @@ public class MissionsControl : MonoBehaviour {
 		return r == 1 || SaveLoadData.loadInt("region_unlocked_" + r, 0) == 1;
 	}
 
-	// the missions of each type up to the last one unlocked (type 3 with its kind)
+	// the type's progress: the one mission of the type to play, those before it are won
+	int ultima(int tipo) {
+		return new int[] { LoadMission.last_mission_1_unblocked, LoadMission.last_mission_2_unblocked, LoadMission.last_mission_3_unblocked, LoadMission.last_mission_4_unblocked }[tipo - 1];
+	}
+
+	// the missions of each type up to its progress (type 3 with its kind)
 	List<int> desbloqueadas(int tipo) {
 		List<int> ids = new List<int>[] { LoadMission.ids_type_mission_1, LoadMission.ids_type_mission_2, LoadMission.ids_type_mission_3, LoadMission.ids_type_mission_4 }[tipo - 1];
-		int ultima = new int[] { LoadMission.last_mission_1_unblocked, LoadMission.last_mission_2_unblocked, LoadMission.last_mission_3_unblocked, LoadMission.last_mission_4_unblocked }[tipo - 1];
-		return ids.FindAll(id => id <= ultima);
+		return ids.FindAll(id => id <= ultima(tipo));
 	}
 
 	void select_map(string mapa) {
@@ -44,7 +48,7 @@ public class MissionsControl : MonoBehaviour {
 		for (int t = 1; t <= 4; t++) {
 			s += "\n" + t + ":";
 			foreach (int id in desbloqueadas(t))
-				s += " " + id + (t == 3 ? "/" + LoadMission.tipo3_mision_secundaria(m, t, id) : "");
+				s += " " + id + (t == 3 ? "/" + LoadMission.tipo3_mision_secundaria(m, t, id) : "") + (id < ultima(t) ? " WON" : "");
 		}
 		missions_text.text = s;
 		missions_text.Commit();
@@ -54,7 +58,7 @@ public class MissionsControl : MonoBehaviour {
 	void play(string mision) {
 		string[] a = mision.Split(' ');
 		int tipo = int.Parse(a[0]), numero = int.Parse(a[1]);
-		if (tipo < 1 || tipo > 4 || !desbloqueadas(tipo).Contains(numero)) return;
+		if (tipo < 1 || tipo > 4 || numero != ultima(tipo) || !desbloqueadas(tipo).Contains(numero)) return;
 		HeartsControl hearts = FindObjectOfType<HeartsControl>();
 		if (hearts.presstoplay) return;
 		if (hearts.actual_hearts <= 0) {

@@ -19,10 +19,10 @@ public class ExtrasTests
 		return p;
 	}
 
-	// The special missions up to the helicopter one (1-3-3) and the car one (1-3-4) opened.
-	static void Especiales()
+	// The special missions opened up to the helicopter one (1-3-3) or the car one (1-3-4).
+	static Action Especiales(int n)
 	{
-		SaveLoadData.saveInt("last_special_day_unblocked_1", 4);
+		return () => SaveLoadData.saveInt("last_special_day_unblocked_1", n);
 	}
 
 	// the tint's colour, its pulsing alpha left out
@@ -200,7 +200,7 @@ public class ExtrasTests
 	[Fact]
 	public void TheHelicopterCarriesThePlayerAndTheCarDrivesBothSlowedByTheSpankyAndStoppedAtTheEnd()
 	{
-		using (Play p = Mission(Especiales, "3 3", "wait 4.5")) {
+		using (Play p = Mission(Especiales(3), "3 3", "wait 4.5")) {
 			AutoFireCS af = p.Find<AutoFireCS>();
 			Transform h = p.Find<HelicopterController>().transform;
 			Assert.Equal(2, DeadHunter.status_game);
@@ -218,7 +218,7 @@ public class ExtrasTests
 			Assert.Equal(a, h.position);
 			Assert.Empty(Engine.Errors);
 		}
-		using (Play p = Mission(Especiales, "3 4", "wait 1")) {
+		using (Play p = Mission(Especiales(4), "3 4", "wait 1")) {
 			Transform c = p.Find<AICar>().transform;
 			Vector3 a = c.position;
 			p.Do("wait 1");

@@ -125,7 +125,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void KillingTheLastObjectivePlaysTheKillCamAndWinsUnlockingTheNextMission()
+	public void KillingTheLastObjectivePlaysTheKillCamAndWinsUnlockingTheNextMissionTheOnlyOneToPlay()
 	{
 		using (Play p = Mission()) {
 			p.Shoot(Play.Person(0), 1.6f);
@@ -138,7 +138,10 @@ public class MissionTests
 			Assert.Equal(2, SaveLoadData.loadInt("last_diary_day_unblocked_1", 1));
 			Assert.Equal(1, SaveLoadData.loadInt("zombies_killed", 0));
 			p.Do("tap UIFinalGame go_to_main_menu", "wait 1", "tap MenuControl load_next_scene", "wait 0.5");
-			Assert.True(p.Printed("missions_text: JACKSONVILLE\n1: 1 2\n"));
+			Assert.True(p.Printed("missions_text: JACKSONVILLE\n1: 1 WON 2\n"));
+			p.Do("tap MissionsControl play 1 1", "wait 1"); // the won one plays no more
+			Assert.Equal("missions", Application.loadedLevelName);
+			Assert.Equal(9, EncryptedPlayerPrefs.GetInt("actual_hearts"));
 			Assert.Empty(Engine.Errors);
 		}
 	}

@@ -178,6 +178,7 @@ public class ResultTests
 			Assert.Equal(money, SaveLoadData.loadInt("money", 0));
 
 			p.Do("tap UIFinalGame go_to_main_menu", "wait 1");
+			SaveLoadData.saveInt("last_diary_day_unblocked_2", 1); // the won mission playable again
 			Otra(p, 2, "1 1");
 			PlayOut(p);
 			money = SaveLoadData.loadInt("money", 0);
@@ -288,12 +289,14 @@ public class ResultTests
 			Assert.Equal(3, p.Find<WeaponShopControl>().ID_WEAPON);
 			// the next mission, with the player's own weapon, is no lent-weapon mission
 			p.Do("tap WeaponShopControl atras", "tap WeaponShopControl atras", "wait 1");
+			SaveLoadData.saveInt("last_diary_day_unblocked_1", 1);
 			Otra(p, 1, "1 1");
 			PlayOut(p, false);
 			Assert.Null(GameObject.Find("ui_arma_cedida(Clone)"));
 			Assert.True(Enabled("btn_reiniciar"));
 
 			SaveLoadData.saveInt("partidasjugadas", 2);
+			SaveLoadData.saveInt("last_diary_day_unblocked_1", 4);
 			Engine.Quit();
 			p.Restart();
 			p.Do("wait 3");

@@ -54,8 +54,8 @@ public class StoreTests
 			DHStoreKit_Item[] rows = Rows();
 			// the extreme pack waits for region 2, the survival pack for a day since install
 			Assert.Equal(new[] { "test.deadhunter.packs.pack01", "test.deadhunter.packs.pack02", "test.deadhunter.packs.pack05" }, Array.ConvertAll(rows, r => r.productidentifier));
-			Assert.All(rows, r => Assert.Equal("$0.99", r.button_text.text));
-			Assert.True(p.Printed("pack_text: STARTER PACK"));
+			// each row as the store lists it: its own price and title
+			Assert.Equal(new[] { "$4.99 STARTER PACK", "$9.99 DOUBLE PACK", "$2.99 SURVIVAL PACK" }, Array.ConvertAll(rows, r => r.button_text.text + " " + r.pack_text.text));
 			int[] left = Array.ConvertAll(rows[0].starterpack_countertext.text.Split(':'), int.Parse);
 			Assert.InRange(left[0] * 3600 + left[1] * 60 + left[2], 47 * 3600 - 5, 47 * 3600);
 

@@ -1,4 +1,5 @@
-// Stand-in for the Prime31 Google In-App Billing plug-in: billing supported, every purchase cancelled unless a test sets testPayNextPurchase.
+// Stand-in for the Prime31 Google In-App Billing plug-in: billing supported, each product listed as in store_listing.txt
+// beside it (id;price;currency;title), every purchase cancelled unless a test sets testPayNextPurchase.
 using System;
 using System.Collections.Generic;
 
@@ -17,8 +18,11 @@ public static class GoogleIAB
 	{
 		List<GooglePurchase> purchases = new List<GooglePurchase>(GoogleIABManager.get.owned);
 		List<GoogleSkuInfo> infos = new List<GoogleSkuInfo>();
-		foreach (string sku in skus)
-			infos.Add(new GoogleSkuInfo { productId = sku, price = "$0.99", priceCurrencyCode = "USD", title = sku.Substring(sku.LastIndexOf('.') + 1) });
+		foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(AppContext.BaseDirectory, "stubs/Prime31/store_listing.txt"))) {
+			string[] l = line.Split(';');
+			if (Array.IndexOf(skus, l[0]) >= 0)
+				infos.Add(new GoogleSkuInfo { productId = l[0], price = l[1], priceCurrencyCode = l[2], title = l[3] });
+		}
 		GoogleIABManager.later(() => { if (GoogleIABManager.queryInventorySucceededEvent != null) GoogleIABManager.queryInventorySucceededEvent(purchases, infos); });
 	}
 

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A bullet (or missile) with its own camera: flies to targetpoint in lifeTime seconds, then hands
 /// the view over to the death camera nexttarget and goes. A bullet made unparented flies at once;
-/// a missile waits in the weapon until activateCam.
+/// a missile waits in the weapon until activateCam and, where it lands, blows up the persons around.
 /// </summary>
 public class BulletwithCam : MonoBehaviour {
 	public float lifeTime = 1.5f;
@@ -15,6 +15,7 @@ public class BulletwithCam : MonoBehaviour {
 	Camera cam;
 	float velocidad;
 	bool volando;
+	float potencia; // a missile's: the launcher's power as it is fired
 
 	protected void Start() {
 		if (transform.parent == null && !volando) activateCam();
@@ -26,6 +27,7 @@ public class BulletwithCam : MonoBehaviour {
 		transform.LookAt(targetpoint);
 		velocidad = Vector3.Distance(transform.position, targetpoint) / Mathf.Max(lifeTime, 0.01f);
 		volando = true;
+		if (Weapon.tipo_recarga[Weapon.id_arma_selected] == 3) potencia = Weapon.selected_actual_power;
 	}
 
 	protected void Update() {
@@ -38,6 +40,25 @@ public class BulletwithCam : MonoBehaviour {
 			nexttarget.enabled = true;
 			if (zombieobj) nexttarget.transform.LookAt(zombieobj);
 		}
+		if (potencia > 0f) explotar();
 		Destroy(gameObject);
+	}
+
+	// the live persons within a zombie's bite reach (3 units) of the point take the launcher's power;
+	// each kill counts as a shot's, and a human caught in it fails the mission as a shot one does
+	// (before the last objective caught with it can win it)
+	void explotar() {
+		createmutantes c = FindObjectOfType<createmutantes>();
+		AutoFireCS a = c.autofirecs;
+		bool ultimo_objetivo = false;
+		foreach (PersonControl2 p in c.personas) {
+			if (p.isdead || (p.tr.position - targetpoint).sqrMagnitude >= 9f) continue;
+			p.activaBody(potencia, 1f, Vector3.zero, p.tr, targetpoint, 2);
+			if (p.ishuman) a.humano_disparado(p);
+			else if (p.isdead && a.cuenta_zombie_muerto(p)) ultimo_objetivo = true;
+		}
+		if (!ultimo_objetivo || a.endgame) return;
+		a.endgame = true;
+		a.final(true);
 	}
 }

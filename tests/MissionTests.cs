@@ -6,13 +6,14 @@ public class MissionTests
 {
 	// Second start: boot, the menu's play button, the missions scene, the mission tapped
 	// (missions 1-1-1 .. 1-1-n unlocked for n > 1).
-	static Play Mission(int n = 1, string more = "wait 0.5")
+	static Play Mission(int n = 1, string more = "wait 0.5", Action setup = null)
 	{
 		Play p = new Play();
 		p.Do("wait 3");
 		Assert.Equal("room", Application.loadedLevelName); // the first start's tutorial mission
 		Assert.Empty(Engine.Errors);
 		if (n > 1) SaveLoadData.saveInt("last_diary_day_unblocked_1", n);
+		if (setup != null) setup();
 		Engine.Quit();
 		p.Restart();
 		p.Do("wait 3", "tap MenuControl load_next_scene", "wait 0.5", "tap MissionsControl play 1 " + n, more);
@@ -169,6 +170,34 @@ public class MissionTests
 			Assert.Equal(1, SaveLoadData.loadInt("last_zombie_day_unblocked_1", 0)); // the mission opens type 2
 			Assert.Equal(2, SaveLoadData.loadInt("zombies_killed", 0));
 			Assert.Empty(Engine.Errors);
+		}
+	}
+
+	[Fact]
+	public void AMissileBlowsUpTheZombiesAroundWhereItLandsCountsThemAndWinsAndOnAHumanFails()
+	{
+		Action lanzacohetes = () => { SaveLoadData.saveInt("id_arma_secundaria", 5); SaveLoadData.saveInt("missiles", 2); };
+		using (Play p = Mission(5, "wait 4", lanzacohetes)) {
+			p.Do("tap AutoFireCS swap_weapon", "wait 1");
+			p.Shoot(Play.Person(1), 1.1f);
+			p.Do("wait 1");
+			Assert.True(Play.Person(0).isdead && Play.Person(1).isdead);
+			Assert.False(Play.Person(2).isdead); // over 3 units away
+			Assert.True(p.Printed("zombies_uipanel_counter: 1"));
+			p.Do("wait 3"); // the next missile
+			p.Shoot(Play.Person(2), 1.1f);
+			p.Do("wait 0.5");
+			Assert.True(DeadHunter.iscompleted);
+			Assert.Equal(3, SaveLoadData.loadInt("zombies_killed", 0));
+			Assert.Empty(Engine.Errors);
+		}
+		using (Play p = Mission(1, "wait 4", lanzacohetes)) {
+			p.Do("tap AutoFireCS swap_weapon", "wait 1");
+			p.Shoot(Play.Person(1), 1.1f);
+			p.Do("wait 0.5");
+			Assert.Equal(4, DeadHunter.status_game);
+			Assert.True(DeadHunter.has_disparado_humano);
+			Assert.False(DeadHunter.iscompleted);
 		}
 	}
 

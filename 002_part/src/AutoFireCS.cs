@@ -1782,7 +1782,8 @@ public class AutoFireCS : MonoBehaviour
                 // Reload type 3 is the missile weapon. The missile prefab already made by
                 // create_misil is detached and flown to the hit point, with lifetime = distance /
                 // speed (40 m at 20 m/s gives 2 s). The routine then waits out that flight and
-                // reloads, and skips the normal hit handling below.
+                // reloads. The missile makes its own hit where it lands (BulletwithCam), so the
+                // normal hit handling below is skipped.
                 if (Weapon.tipo_recarga[Weapon.id_arma_selected] == 3)
                 {
                     desactivaButtonFire();
@@ -1905,25 +1906,7 @@ public class AutoFireCS : MonoBehaviour
                             // actualizamos contador de zombies muertos y de salvados los que no
                             if (!zombie.ishuman)
                             {
-                                if (Weapon.id_arma_selected == Weapon.id_arma_primaria)
-                                {
-                                    Metricas.played_zombies_matados_primaria += 1;
-                                }
-                                else
-                                {
-                                    Metricas.played_zombies_matados_secundaria += 1;
-                                }
-                                if (zombie.isobjetive == 1)
-                                {
-                                    DeadHunter.zombies_objetivo += 1;
-                                }
-                                DeadHunter.zombies_died += 1;
-                                // metricas asssets
-                                Metricas.estadisticas_saveIntIncremental("zombies_killed", 1);
-                                SaveLoadData.saveIntIncremental("zombies_killed", 1);
-                                /// actualizo panel zombies localmente.
-                                DeadHunter.zombies_objetivo = Mathf.Min(DeadHunter.zombies_objetivo, LoadMission.mission_zombies_objetive + humans_convert_to_zombie);
-                                Invoke("alerta_panel_zombies", 0.35f);
+                                bool ultimo_objetivo = cuenta_zombie_muerto(zombie);
                                 if (zombiePart && zombiePart.zone_body == 1)
                                 {
                                     // activa fxanimation headshot
@@ -1948,7 +1931,7 @@ public class AutoFireCS : MonoBehaviour
 
                                 // This is the last objective zombie. endgame guards the block so
                                 // the final sequence starts only once, even if more shots land.
-                                if (zombie.isobjetive == 1 && DeadHunter.zombies_objetivo >= LoadMission.mission_zombies_objetive + humans_convert_to_zombie && !endgame)
+                                if (ultimo_objetivo && !endgame)
                                 {
                                     endgame = true;
                                     CancelInvoke("disparar");
@@ -2088,13 +2071,7 @@ public class AutoFireCS : MonoBehaviour
                         }
                     }
                     // humano atacado
-                    if (zombie.ishuman && !endgame)
-                    {
-                        DeadHunter.has_disparado_humano = true;
-                        DeadHunter.ultimo_humanodisparado = zombie.transform.name;
-                        final(false);
-                        endgame = true;
-                    }
+                    humano_disparado(zombie);
                 }
 
                 if (flecha)
@@ -2195,6 +2172,48 @@ public class AutoFireCS : MonoBehaviour
     #endregion
 
     #region funciones humanos y zombies
+
+    /// <summary>
+    /// Counts a zombie killed by a shot or by a missile: the kill metrics, the objective and death
+    /// counts, the saved total and the panel. True when it was the last objective zombie.
+    /// </summary>
+    public bool cuenta_zombie_muerto(PersonControl2 zombie)
+    {
+        if (Weapon.id_arma_selected == Weapon.id_arma_primaria)
+        {
+            Metricas.played_zombies_matados_primaria += 1;
+        }
+        else
+        {
+            Metricas.played_zombies_matados_secundaria += 1;
+        }
+        if (zombie.isobjetive == 1)
+        {
+            DeadHunter.zombies_objetivo += 1;
+        }
+        DeadHunter.zombies_died += 1;
+        // metricas asssets
+        Metricas.estadisticas_saveIntIncremental("zombies_killed", 1);
+        SaveLoadData.saveIntIncremental("zombies_killed", 1);
+        /// actualizo panel zombies localmente.
+        DeadHunter.zombies_objetivo = Mathf.Min(DeadHunter.zombies_objetivo, LoadMission.mission_zombies_objetive + humans_convert_to_zombie);
+        Invoke("alerta_panel_zombies", 0.35f);
+        return zombie.isobjetive == 1 && DeadHunter.zombies_objetivo >= LoadMission.mission_zombies_objetive + humans_convert_to_zombie;
+    }
+
+    /// <summary>
+    /// A human hit by a shot or caught in a missile's blast fails the mission.
+    /// </summary>
+    public void humano_disparado(PersonControl2 zombie)
+    {
+        if (zombie.ishuman && !endgame)
+        {
+            DeadHunter.has_disparado_humano = true;
+            DeadHunter.ultimo_humanodisparado = zombie.transform.name;
+            final(false);
+            endgame = true;
+        }
+    }
 
     /// <summary>
     /// Called each time a human is bitten. After the permitted number of human deaths it plays the

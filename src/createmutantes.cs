@@ -96,7 +96,7 @@ public class createmutantes : MonoBehaviour {
 			if (p.isdead || p.ishuman) continue;
 			if (hay_humanos && (p.targetOfthePerson.position - p.tr.position).sqrMagnitude < 100f) peligro = true;
 			foreach (dogControl dog in dogs_controls) {
-				if (dog && dog.isActive && (dog.transform.position - p.tr.position).sqrMagnitude < 2.25f) {
+				if (dog && dog.isActive && !dog.irse && (dog.transform.position - p.tr.position).sqrMagnitude < 2.25f) {
 					dog.isActive = false;
 					dog.activatedog();
 					p.parado = true;

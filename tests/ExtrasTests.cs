@@ -125,7 +125,9 @@ public class ExtrasTests
 			Vector3 z = Play.Person(0).transform.position;
 			p.Do("wait 4");
 			Assert.Equal(z, Play.Person(0).transform.position); // held while bitten
-			p.Do("wait 5");
+			p.Do("wait 1.5", "tap AutoFireCS activate_radar", "tap AutoFireCS activate_powerup", "wait 0.5", "tap AutoFireCS activate_radar", "wait 0.5");
+			Assert.False(Play.Person(0).parado); // the dog sent away bites no more, though the radar unfroze it
+			p.Do("wait 3");
 			Assert.False(dog.gameObject.activeSelf);
 			Assert.NotEqual(z, Play.Person(0).transform.position);
 			p.Do("tap AutoFireCS activate_dog_helper");

@@ -196,19 +196,30 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void PlayAsZombieCountsDownThenOpensARoomInThatMode()
+	public void PlayAsZombieCountsDownThenPlaysItsRoundAndTheMissionsAfterItAreNormal()
 	{
 		using (Play p = Menu(() => Set("last_diary_day_unblocked_1", 5))) {
 			Assert.True(p.Printed("remembertext: PLAY AS A ZOMBIE EVERY 4 HOURS ( 2' 0s LEFT )") || p.Printed("( 1' 59s LEFT )"));
-			Start(p, () => Set("lasteventoBeZombie", Now() - 360, "region_unlocked_2", 1));
+			Start(p, () => Set("lasteventoBeZombie", Now() - 360, "region_unlocked_2", 1, "last_diary_day_unblocked_1", 2));
 			p.Do("tap eventoBeZombieUI PlayEvent", "wait 1");
 			Assert.True(DeadHunter.MODE_MULTIPLAYER && DeadHunter.MODE_MULTIPLAYER_ISZOMBIE);
 			Assert.True(p.printed.Exists(s => s.StartsWith("consejo: BE A ZOMBIE: ")));
 			Assert.Equal(DeadHunter.region_multiplayer == 1 ? "room" : "room2", Application.loadedLevelName);
-			// the mission of that mode comes from the beZombie set
-			LoadMission.carga_mision(string.Empty, 2, 1, 1);
-			Assert.Equal("room2", LoadMission.scenename);
+			// the round plays that region's mission of the beZombie set, won, then back to the menu
 			Assert.Equal("Play as a zombie", LoadMission.mission_description);
+			Assert.Equal(DeadHunter.region_multiplayer, LoadMission.mission_map);
+			Assert.True(p.Printed("zombies_uipanel_counter: 2") && p.Printed("humans_uipanel_counter: 2"));
+			foreach (PersonControl2 z in UnityEngine.Object.FindObjectsOfType<PersonControl2>())
+				if (!z.ishuman) p.Shoot(z, 1.6f);
+			Play.Until(() => DeadHunter.status_game == 4, 40);
+			p.Do("wait 3", "tap UIFinalGame go_to_main_menu", "wait 1");
+			Assert.True(p.Printed("final_text: MISSION COMPLETED"));
+			Assert.Equal("main", Application.loadedLevelName);
+			// its win moves no campaign progress; the mission that the progress allows is the normal one
+			Assert.Equal(2, SaveLoadData.loadInt("last_diary_day_unblocked_1"));
+			p.Do("tap MenuControl load_next_scene", "wait 0.5", "tap MissionsControl play 1 2", "wait 1");
+			Assert.Equal("Kill the zombies", LoadMission.mission_description);
+			Assert.Empty(Engine.Errors);
 		}
 	}
 

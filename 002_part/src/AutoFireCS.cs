@@ -2470,8 +2470,8 @@ public class AutoFireCS : MonoBehaviour
         {
             newpanel.name = "UIFinalGame";
         }
-        // The next mission is unlocked only on a campaign win: not in level-test mode nor on a community level.
-        if (DeadHunter.iscompleted && !DeadHunter.MODE_LEVEL_TEST && !DeadHunter.MODE_TEST_LOCALMISSION)
+        // The next mission is unlocked only on a campaign win: not in level-test mode, on a community level nor in the play-as-a-zombie round.
+        if (DeadHunter.iscompleted && !DeadHunter.MODE_LEVEL_TEST && !DeadHunter.MODE_TEST_LOCALMISSION && !DeadHunter.MODE_MULTIPLAYER)
         {
             LoadMission.unlock_next_mission();
         }

@@ -414,6 +414,8 @@ public class MenuControl : MonoBehaviour
 
 
         // ---------> MULTIPLIER EVENTO BE ZOMBIE <--------- 
+        DeadHunter.MODE_MULTIPLAYER = false;
+        DeadHunter.MODE_MULTIPLAYER_ISZOMBIE = false;
         PlayerPrefs.SetInt("eventoBeZombie", 1);
         int eventoBeZombie = PlayerPrefs.GetInt("eventoBeZombie", 0);
         if (eventoBeZombie == 1 && last_diary_day_unblocked_1 >= 5 && !PlayerPrefs.HasKey("lasteventoBeZombie"))

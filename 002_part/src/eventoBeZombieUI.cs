@@ -134,6 +134,7 @@ public class eventoBeZombieUI : MonoBehaviour {
             }
             
             DeadHunter.region_multiplayer = regionToLoad;
+            LoadMission.carga_mision(string.Empty, DeadHunter.region_multiplayer, 1, 1);
             if (regionToLoad == 1){
                 myloader.LoadScene("room");
             }else if(regionToLoad == 2){

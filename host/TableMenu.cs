@@ -54,8 +54,6 @@ public static partial class Table
 		mc.ui_options = Obj("ui_options", root);
 		mc.ui_options.SetActive(false);
 		Add<AllocateObjects>(Obj("AllocateObjects"));
-		MenuCounter<moneycontrol>("money");
-		MenuCounter<goldcontrol>("gold");
 		ShopCounters();
 		foreach (string k in new[] { "spankys", "bullets_hollow", "radarcells", "missiles", "dogs_received" }) {
 			GameObject c = Obj(k, root);
@@ -82,13 +80,5 @@ public static partial class Table
 		Transform t = Obj(name, parent).transform;
 		t.position = new Vector3(x, y, 10);
 		return t;
-	}
-
-	// a counter label: the script and its text mesh on one object
-	static void MenuCounter<T>(string name) where T : Component
-	{
-		GameObject go = Obj(name);
-		go.AddComponent<tk2dTextMesh>();
-		Add<T>(go);
 	}
 }

@@ -122,6 +122,9 @@ public class StoreTests
 			Assert.Equal(1, PlayerPrefs.GetInt("pirate"));
 			Buy(p, "coins.pack04");
 			Assert.Equal(money += 120000, Saved("money"));
+			// the menu's one gold and one money counter show the new balances
+			Assert.Equal(gold + "", Assert.Single(UnityEngine.Object.FindObjectsOfType<goldcontrol>()).GetComponent<tk2dTextMesh>().text);
+			Assert.Equal(money + "", Assert.Single(UnityEngine.Object.FindObjectsOfType<moneycontrol>()).GetComponent<tk2dTextMesh>().text);
 			// new installs ("nIAP", "nPack") get the smaller contents
 			Buy(p, "packs.pack01");
 			Assert.Equal(1, Saved("weapon_6_unlocked") * Saved("weapon_27_unlocked"));

@@ -48,6 +48,9 @@ public class ShopTests
 			p.Do(shop + "atras", shop + "select_consumibles");
 			Assert.Equal(12, w.ID_WEAPON);
 			Assert.True(w.btn_gold_icon2.activeSelf && w.consumible_icon_spankys.activeSelf);
+			// each consumable's description text, not its key
+			for (int i = 0; i < 3; i++) p.Do(shop + "show_next_weapon");
+			Assert.Equal(4, p.printed.FindAll(s => s.StartsWith("consumibles_description: ") && !s.EndsWith("description")).Count);
 			p.Do(shop + "atras", shop + "atras", "wait 1", "tap MenuControl go_shop_radarcells", "wait 1");
 			w = p.Find<WeaponShopControl>();
 			Assert.Equal(16, w.ID_WEAPON);

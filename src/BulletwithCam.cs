@@ -46,19 +46,23 @@ public class BulletwithCam : MonoBehaviour {
 
 	// the live persons within a zombie's bite reach (3 units) of the point take the launcher's power;
 	// each kill counts as a shot's, and a human caught in it fails the mission as a shot one does
-	// (before the last objective caught with it can win it)
+	// (before the last objective caught with it can win it); a blast that ends the mission saves the
+	// missile stock, as the reload after the flight no longer runs then
 	void explotar() {
 		createmutantes c = FindObjectOfType<createmutantes>();
 		AutoFireCS a = c.autofirecs;
-		bool ultimo_objetivo = false;
+		bool ultimo_objetivo = false, jugando = DeadHunter.status_game == 2;
 		foreach (PersonControl2 p in c.personas) {
 			if (p.isdead || (p.tr.position - targetpoint).sqrMagnitude >= 9f) continue;
 			p.activaBody(potencia, 1f, Vector3.zero, p.tr, targetpoint, 2);
 			if (p.ishuman) a.humano_disparado(p);
 			else if (p.isdead && a.cuenta_zombie_muerto(p)) ultimo_objetivo = true;
 		}
-		if (!ultimo_objetivo || a.endgame) return;
-		a.endgame = true;
-		a.final(true);
+		if (ultimo_objetivo && !a.endgame) {
+			a.endgame = true;
+			a.final(true);
+		}
+		if (jugando && DeadHunter.status_game != 2 && a.bullets_limited && !LoadMission.armamento_especifico)
+			SaveLoadData.saveInt("missiles", a.bullets_remain, true);
 	}
 }

@@ -189,6 +189,7 @@ public class MissionTests
 			p.Do("wait 0.5");
 			Assert.True(DeadHunter.iscompleted);
 			Assert.Equal(3, SaveLoadData.loadInt("zombies_killed", 0));
+			Assert.Equal(0, SaveLoadData.loadInt("missiles", -1)); // both missiles spent
 			Assert.Empty(Engine.Errors);
 		}
 		using (Play p = Mission(1, "wait 4", lanzacohetes)) {
@@ -198,6 +199,7 @@ public class MissionTests
 			Assert.Equal(4, DeadHunter.status_game);
 			Assert.True(DeadHunter.has_disparado_humano);
 			Assert.False(DeadHunter.iscompleted);
+			Assert.Equal(1, SaveLoadData.loadInt("missiles", -1));
 		}
 	}
 

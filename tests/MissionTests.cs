@@ -151,6 +151,16 @@ public class MissionTests
 	public void DamageGoesByBodyPartACriticalKillsAnywayAndTheWinOpensTheNextMissionAndType()
 	{
 		using (Play p = Mission(2, "wait 4")) {
+			// a collider with no body part (a helmet) takes no damage, and the shot goes on
+			GameObject casco = new GameObject("casco");
+			casco.layer = 8;
+			casco.transform.parent = Play.Person(0).transform;
+			casco.transform.localPosition = new Vector3(0, 2.1f, 0);
+			casco.AddComponent<BoxCollider>().size = new Vector3(0.45f, 0.3f, 0.3f);
+			p.Shoot(Play.Person(0), 2.1f);
+			Assert.True(p.Printed("gui_bullets_remain: 4/5"));
+			Assert.Equal(0f, Play.Person(0).damage);
+			UnityEngine.Object.Destroy(casco);
 			// power 40 against 2 x 12 (the mission's power): legs x0.5 take two shots, the head x3 one
 			p.Shoot(Play.Person(0), 0.4f);
 			Assert.False(Play.Person(0).isdead);

@@ -2055,7 +2055,7 @@ public class AutoFireCS : MonoBehaviour
                             is_golpe_critico = false;
                             DeadHunter.CriticalHit = false;
                             // ponemos fuerza alucinante al bicho
-                            zombie.activaBody(10000, 1, new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(1f, 1.5f), 0) + (mytransform.forward * 1f), hitInfo.transform, hitInfo.point, zombiePart.zone_body);
+                            zombie.activaBody(10000, 1, new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(1f, 1.5f), 0) + (mytransform.forward * 1f), hitInfo.transform, hitInfo.point, zombiePart ? zombiePart.zone_body : 0);
                             potencia = 0.1f;
                             // si es cuter y hit sobre cortocircuito
                             HackOnStart myhack = hitInfo.transform.root.GetComponent<HackOnStart>();
@@ -2067,7 +2067,7 @@ public class AutoFireCS : MonoBehaviour
                         }
                         else
                         {
-                            zombie.activaBody(Weapon.selected_actual_power, DeadHunter.multiplier_bullet_hollow * damagemultiplier, (potencia * Weapon.forceShoot[Weapon.id_arma_selected]) * mytransform.forward, hitInfo.transform, hitInfo.point, zombiePart.zone_body);
+                            zombie.activaBody(Weapon.selected_actual_power, DeadHunter.multiplier_bullet_hollow * damagemultiplier, (potencia * Weapon.forceShoot[Weapon.id_arma_selected]) * mytransform.forward, hitInfo.transform, hitInfo.point, zombiePart ? zombiePart.zone_body : 0);
                         }
                     }
                     // humano atacado

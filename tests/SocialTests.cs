@@ -116,7 +116,12 @@ public class SocialTests
 			Assert.Equal(0, Held(Anna, Me, "gift"));
 			Assert.Equal(1, Held(Carla, Me, "gift"));
 
+			// the dialog closed unsent: Ben's request stays and no cooldown starts
+			FacebookHost.get.closeNextDialog = true;
 			p.Do("tap player3 select_this_player", "tap player1 select_this_player", "tap DHFacebook senddog_toSelectedfriend", "wait 1");
+			Assert.Equal(0, Held(Me, Ben, "gift"));
+			Assert.Equal(1, Held(Ben, Me, "requestgift"));
+			p.Do("tap DHFacebook senddog_toSelectedfriend", "wait 1");
 			Assert.Equal(1, Held(Me, Ben, "gift"));
 			Assert.Equal(0, Held(Ben, Me, "requestgift"));
 			Assert.StartsWith("wait 2", p.Find<DHFacebook>().countertext.text);

@@ -749,6 +749,11 @@ public class DHFacebook : MonoBehaviour
 	// Regoge la informacion del formulario
 	void dialogCompletedEvent( FBResult result)
 	{
+		// A dialog closed without sending answers no request id: nothing was sent.
+		if(result.Error!=null || !result.Text.Contains("\"request\"")){
+			myfbstate=FACEBOOK_STATE.NONE;
+			return;
+		}
 		if(myfbstate==FACEBOOK_STATE.SENDLIFE){
 			myfbstate=FACEBOOK_STATE.NONE;
 			sendDogFromRequests();

@@ -54,10 +54,15 @@ public static class FB
 		FacebookHost.later(() => callback(result));
 	}
 
-	// Each request sent is kept as the player's, to each friend named; it is read back as sent.
+	// Each request sent is kept as the player's, to each friend named; it is read back as sent. A dialog closed unsent answers cancelled.
 	public static void AppRequest(string message, string[] to, List<object> filters, string[] excludeIds, int? maxRecipients, string data, string title, FacebookDelegate callback)
 	{
 		FacebookHost host = FacebookHost.get;
+		if (host.closeNextDialog) {
+			host.closeNextDialog = false;
+			FacebookHost.later(() => callback(new FBResult(JsonSerializer.Serialize(new { cancelled = true }))));
+			return;
+		}
 		string requestId = host.nextRequest.ToString();
 		foreach (string friend in to)
 			if (host.names.ContainsKey(friend)) host.send(FacebookHost.playerId, friend, data);
@@ -73,6 +78,8 @@ namespace Facebook
 	{
 		public const string playerId = "10001";
 		public bool initialized, loggedIn;
+		// Only a test's own call sets it: the player closes the next dialog without sending.
+		public bool closeNextDialog;
 		public int nextRequest = 5001;
 		public string email = "sam.player@example.com";
 		public Dictionary<string, string> names = new Dictionary<string, string> {

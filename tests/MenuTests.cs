@@ -185,6 +185,8 @@ public class MenuTests
 		using (Play p = Menu(() => Set("newnewRewards", 1, "lastgencoins", Now() - 3600 - 30))) {
 			Assert.True(p.Printed("remembertext: PLAY A BONUS EVENT EVERY 6 HOURS ( 4h 59' LEFT )"));
 			Start(p, () => Set("lastgencoins", Now() - 6 * 3600));
+			p.Do("tap generatorCoins Activar", "wait 0.5"); // run again before the claim: the panel comes back
+			Assert.True(p.Find<generatorCoins>().master.activeSelf);
 			p.Do("tap generatorCoins GetCoins");
 			Assert.True(DeadHunter.MODE_BONUS);
 			Assert.True(p.Printed("consejo: Do not shoot the humans"));

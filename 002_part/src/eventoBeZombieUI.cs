@@ -33,6 +33,7 @@ public class eventoBeZombieUI : MonoBehaviour {
         master.transform.position = pointA.position;
         master.SetActive(false);
         masterRem.SetActive(false);
+        onPointB = false;
         
         // The popup runs only when the "eventoBeZombie" flag is 1 and a last-play time is stored;
         // otherwise both panels stay hidden.

@@ -31,6 +31,7 @@ public class generatorCoins : MonoBehaviour {
         master.transform.position = pointA.position;
         master.SetActive(false);
         masterRem.SetActive(false);
+        onPointB = false;
         
         // The popup runs only when the "newnewRewards" flag is 1 and a last-claim time exists;
         // otherwise both panels stay hidden.

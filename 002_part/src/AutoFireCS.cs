@@ -507,7 +507,8 @@ public class AutoFireCS : MonoBehaviour
 
     /// <summary>
     /// Called once the scene is ready. Spawn 0 without a helicopter goes straight into play. Other
-    /// spawns run the rope camera and path intro first, but only when CameraBlack exists.
+    /// spawns run the rope camera and path intro first when CameraBlack exists, else go straight
+    /// into play.
     /// </summary>
     public void startgame() // después de la parte asesina y cuando se carga la escena es invocado para permitir la interacción del resto de scripts
     {
@@ -536,6 +537,10 @@ public class AutoFireCS : MonoBehaviour
                 Invoke("startgame2", 0.1f);
                 weapon_models.SetActive(false);
             }
+            else
+            {
+                startgame5();
+            }
         }
         else
         {
@@ -551,8 +556,8 @@ public class AutoFireCS : MonoBehaviour
     }
 
    /// <summary>
-   /// Each intro step falls through to startgame5 when its camera or path is missing, so play
-   /// always starts.
+   /// Each intro step falls through to startgame5 when its path or CameraBlack is missing, so play
+   /// always starts, and once. Without the rope camera the path runs on with the player camera.
    /// </summary>
    void startgame2()
     {
@@ -567,10 +572,6 @@ public class AutoFireCS : MonoBehaviour
             camara_action_obj.SetActive(true);
             camaraUI_actioncam.enabled = true;
             
-        }
-        else
-        {
-            startgame5();
         }
         // reproducimos el path que sería la cámara que mira a los zombies y lo desactivamos al final del path.
       

@@ -61,6 +61,11 @@ public class SocialTests
 			Assert.Equal(gold + 10, Save("gold"));
 			Assert.Equal(dogs + 3, Save("dogs_received"));
 			Assert.Equal(250, FacebookHost.get.scores[Me]);
+			// a player with no email signs in and posts all the same
+			FacebookHost.get.email = null;
+			SaveLoadData.saveInt("zombies_killed", 260);
+			Relogin(p);
+			Assert.Equal(260, FacebookHost.get.scores[Me]);
 
 			// the next start signs in by itself and pays nothing more
 			Start(p);

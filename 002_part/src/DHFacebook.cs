@@ -319,13 +319,15 @@ public class DHFacebook : MonoBehaviour
 		if (result.Error != null)
 		{
 			Debug.LogError(result.Error);
+			NoConnection();
 			return;
 		}
 		
-		// Both lookups index keys directly, so a response without "first_name" or "email" throws
-		// here and the chain stops.
+		// Every profile has "first_name"; a player who declined the email permission, or has no
+		// email, answers none and is kept with an empty one.
 		profile = Util.DeserializeJSONProfile(result.Text);
 		email= Util.DeserializeJSONEmail(result.Text);
+		if(!email.ContainsKey("email")){ email["email"]=""; }
 	
 		Debug.Log("MI NOMBRE DE FACEBOOK ES: "+profile["first_name"]);
 		Debug.Log("MI EMAIL DE FACEBOOK ES: "+email["email"]);
@@ -420,6 +422,7 @@ public class DHFacebook : MonoBehaviour
 		if (result.Error != null)
 		{
 			Debug.LogError("ScoresCallback ERROR:"+result.Error);
+			NoConnection();
 			return;
 		}
 		

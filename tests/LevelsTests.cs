@@ -81,6 +81,13 @@ public class LevelsTests : IDisposable
 			Assert.Equal(1, PlayerPrefs.GetInt("mapdescargados"));
 			Assert.Equal(8, EncryptedPlayerPrefs.GetInt("actual_hearts"));
 			Assert.Equal("room2", Application.loadedLevelName);
+
+			// no hearts left: the copy is not played, the window closes and more energy is offered
+			EncryptedPlayerPrefs.SetInt("actual_hearts", 0);
+			p.Do("load ServerMaps", "wait 1", "tap textinput type AB12", "tap ui_download_level press_download", "wait 1");
+			Assert.Null(p.Find<ui_download_level>());
+			Assert.True(p.Find<HeartsControl>().ui_more_energy.activeSelf);
+			Assert.Equal("ServerMaps", Application.loadedLevelName);
 			Assert.Empty(Engine.Errors);
 		}
 	}

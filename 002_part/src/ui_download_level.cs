@@ -237,6 +237,7 @@ public class ui_download_level : MonoBehaviour {
 					Debug.Log("El archivo que quiere descargar ya existe en local");
 					ui_downloading_text.text = LoadLanguage.gettext("ARCHIVO YA DESCARGADO ANTERIORMENTE");
 					ui_downloading_text.Commit();
+					isdownloading=false;
 					play_downloadedlevel();
 					yield break;
 				}
@@ -468,6 +469,7 @@ public class ui_download_level : MonoBehaviour {
 		StreamReader theReader = new StreamReader(fullnameeditor);
 		
 		byte[] levelData = System.Text.Encoding.UTF8.GetBytes(theReader.ReadToEnd());
+		theReader.Close();
 		
 		WWWForm form = new WWWForm();
 		MonoBehaviour.print("form created ");

@@ -106,6 +106,14 @@ public class ExtrasTests
 			Assert.Equal(Color.white, Play.Person(0).GetComponentInChildren<Renderer>().material.color);
 			Assert.Empty(Engine.Errors);
 		}
+		using (Play p = Mission(Especiales(2), "3 2")) { // three to save: no weapon swap, before or after the radar
+			AutoFireCS af = p.Find<AutoFireCS>();
+			Assert.False(af.btn_cambiarweapon.activeSelf);
+			p.Do("tap AutoFireCS activate_radar", "tap AutoFireCS activate_powerup", "wait 10.5");
+			Assert.True(af.btn_fire.activeSelf);
+			Assert.False(af.btn_cambiarweapon.activeSelf);
+			Assert.Empty(Engine.Errors);
+		}
 	}
 
 	[Fact]

@@ -3484,7 +3484,10 @@ public class AutoFireCS : MonoBehaviour
         btn_zoom.SetActive(true);
         btn_recargarmanual.SetActive(true);
         btn_panelbalas.SetActive(true);
-        btn_cambiarweapon.SetActive(true);
+        if (allow_swap_weapon)
+        {
+            btn_cambiarweapon.SetActive(true);
+        }
         if (old_handanimation != string.Empty)
         {
             hand_animator.Play(old_handanimation);

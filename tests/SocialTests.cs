@@ -105,6 +105,13 @@ public class SocialTests
 			Assert.Equal(7, Save("maxfbfriends"));
 			Relogin(p);
 			Assert.False(p.Find<DHFacebook>().ui_panel_newfriends.activeSelf);
+
+			// a row selected when the sign-in chain builds the rows again: the selection panel is kept, closed
+			DHFacebook fb = p.Find<DHFacebook>();
+			p.Do("tap player1 select_this_player", "tap DHFacebook FacebookInit", "wait 1");
+			Assert.True(fb.ui_panel && !fb.ui_panel.activeSelf);
+			p.Do("tap player1 select_this_player");
+			Assert.True(fb.ui_panel.activeSelf);
 			Assert.Empty(Engine.Errors);
 		}
 	}

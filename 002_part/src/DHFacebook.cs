@@ -1002,6 +1002,7 @@ public class DHFacebook : MonoBehaviour
 		//Borramos.
 		if(players_obj.Count>0)
 		{
+			de_selected_player();
 			foreach(GameObject obj in players_obj)
 			{
 				Destroy(obj);

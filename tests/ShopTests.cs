@@ -208,7 +208,7 @@ public class ShopTests
 		using (Play p = Menu()) {
 			p.Do("tap MenuControl load_mejora_scene", "wait 1", "tap MejoraArmaMenuControl upgrade_zoom", "wait 1");
 			int gold = PlayerPrefs.GetInt("gold");
-			// Level 3 of zoom takes 900 s and 12 gold; with 160 s left: 1 + 160*12/900 = 3 whole gold.
+			// Level 3 of zoom takes 900 s and 12 gold; with 160 s left: 160*12/900 = 2.13, rounded up to 3 gold.
 			Assert.Equal(3, PlayerPrefs.GetInt("future_weapon_0_zoom_futurestatus"));
 			PlayerPrefs.SetInt("future_weapon_0_zoom_timestamp", (int)Now() + 160);
 			p.Do("tap MejoraArmaMenuControl load_main_scene", "wait 1", "tap MenuControl load_mejora_scene", "wait 1", "tap MejoraArmaMenuControl upgrade_zoom_now");

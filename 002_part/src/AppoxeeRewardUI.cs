@@ -170,14 +170,17 @@ public class AppoxeeRewardUI : MonoBehaviour {
 	private void counterdown(){
 
 		int timeleft = this.installappoxee_date - (int)ConvertTime.convert_seconds(System.DateTime.Now);
+		// At the end the counter stops at 0:00:00.
+		if (timeleft <= 0){
+			timeleft = 0;
+			CancelInvoke("counterdown");
+		}
 
 		int hours_left = timeleft / 3600;
 		int minuts_left = ( timeleft % 3600 ) / 60;
 		int seconds_left = ( timeleft % 3600 ) % 60;
 		
 		string  secondsleft = (seconds_left > 9) ? ""+seconds_left : "0" + seconds_left;
-		// After expiry timeleft is negative; minutes are clamped to 0 but hours and seconds are
-		// not.
 		minuts_left = (minuts_left > 0) ? minuts_left : 0;
 		string  minutsleft = (minuts_left > 9) ? ""+minuts_left : "0" + minuts_left;
 

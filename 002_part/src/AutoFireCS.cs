@@ -721,7 +721,7 @@ public class AutoFireCS : MonoBehaviour
         if (isfiring && Weapon.selected_actual_automatic == 0)
             return;
         // cogemos arma para controlar el factor de desplazamiento segun sea escopeta, con mirilla o sin.
-        int id_arma_actual = Weapon.id_arma_primaria;
+        int id_arma_actual = Weapon.id_arma_selected;
         if (DeadHunter.es_arma_cedida)
         {
             id_arma_actual = DeadHunter.id_arma_cedida;

@@ -654,7 +654,7 @@ public class MejoraArmaMenuControl : MonoBehaviour
 		Debug.Log(mejoraname+" tiempototal:" + time1+"      Time Remain:"+timeremain);
 		if (time1 == 0) time1 = 1;
 		
-		int numtimes_1 = 1 + Mathf.CeilToInt((float)(timeremain*gold1/time1));
+		int numtimes_1 = Mathf.CeilToInt((float)timeremain*gold1/time1);
 		
 		int goldtopay1 = Mathf.Min(gold1,numtimes_1);
 		Debug.Log(mejoraname+" orototal:" + gold1+"       Oro Recalculado:"+goldtopay1);

@@ -64,6 +64,7 @@ public class eventoBeZombieUI : MonoBehaviour {
         // Cooldown in seconds: 360 s is 6 minutes.
         int neededTime =  360;
         if (delta >= neededTime){
+            masterRem.SetActive(false);
             if (!onPointB) { 
                 
                 // onPointB makes the slide-in, loader lookup and animator setup run once per ready

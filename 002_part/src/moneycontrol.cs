@@ -46,7 +46,7 @@ public class moneycontrol : MonoBehaviour {
     private void sumandoCoins(){
         
         temp_coins += diference_coins;
-        if (temp_coins <= actual_coins) {
+        if (temp_coins < actual_coins) {
             money_text.text = temp_coins + "";
             money_text.Commit();
         }else{

@@ -235,7 +235,6 @@ public class AutoFireCS : MonoBehaviour
     // UI aim human
     public GameObject crosshuman;
 
-    private static Dictionary<string, int> rk;
     /// <summary>
     /// Shows a camera at the given point for 12 s.
     /// </summary>

@@ -465,7 +465,7 @@ public class AutoFireCS : MonoBehaviour
     {
         string model = LoadMission.mission_map + "" + LoadMission.mission_type + "" + LoadMission.number_mission;
         int tipo_tutorial = 0;
-        switch ((string)model)
+        switch (model)
         {
             // TOTAL 11
             case "111": tipo_tutorial = 1;
@@ -3696,7 +3696,7 @@ public class AutoFireCS : MonoBehaviour
         if (DeadHunter.status_game != 2)
             return; // si estoy en algo que no sea juego cancelo.
 
-        GameObject findpauseobj = GameObject.Instantiate((GameObject)panel_pause_template) as GameObject;
+        GameObject findpauseobj = GameObject.Instantiate(panel_pause_template) as GameObject;
         findpauseobj.name = "pause";
         ControlPause findControlpause = findpauseobj.GetComponent<ControlPause>();
         if (findControlpause)

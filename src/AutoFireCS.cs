@@ -463,9 +463,9 @@ public class AutoFireCS : MonoBehaviour
     /// </summary>
     void check_tutorial()
     {
-        string model = LoadMission.mission_map + "" + LoadMission.mission_type + "" + LoadMission.number_mission;
+        string clave_mision = LoadMission.mission_map + "" + LoadMission.mission_type + "" + LoadMission.number_mission;
         int tipo_tutorial = 0;
-        switch (model)
+        switch (clave_mision)
         {
             // TOTAL 11
             case "111": tipo_tutorial = 1;
@@ -2507,8 +2507,8 @@ public class AutoFireCS : MonoBehaviour
                 obj.root.SendMessage("activa_alarma", SendMessageOptions.DontRequireReceiver);
                 break;
             case 14: // puertas metalicas y cristales, de momento siempre activamos puerta
-                GameObject newsoreigon;
-                newsoreigon = GameObject.Instantiate(concretesplatter[Random.Range(0, concretesplatter.Length)], point, rot) as GameObject;
+                GameObject bulletholenew14;
+                bulletholenew14 = GameObject.Instantiate(concretesplatter[Random.Range(0, concretesplatter.Length)], point, rot) as GameObject;
                 obj.root.SendMessage("activa_alarma", SendMessageOptions.DontRequireReceiver);
                 break;
             case 20: //interactive object tag
@@ -3613,19 +3613,19 @@ public class AutoFireCS : MonoBehaviour
             newpos = targetZombie.transform.position + (targetZombie.transform.forward * 1.2f);
         }
         // preparamos lista de waypoints que seguir antes de llegar a su humano!
-        List<Transform> lista_florida = new List<Transform>();
+        List<Transform> lista_waypoints = new List<Transform>();
         if (targetZombie.waypoints_intermedios.Count > 0)
         {
             // The waypoints are reversed so the dog retraces the zombie's route backwards, towards
             // it.
             for (int k = targetZombie.waypoints_intermedios.Count - 1; k >= 0; k--)
             {
-                lista_florida.Add(targetZombie.waypoints_intermedios[k]);
+                lista_waypoints.Add(targetZombie.waypoints_intermedios[k]);
             }
         }
         // The zombie's own transform is the last waypoint, so the dog always ends facing the
         // current zombie position.
-        lista_florida.Add(targetZombie.transform.gameObject.transform); // guardamos posicion absoluta para que siempre mire al ultimo target absoluto
+        lista_waypoints.Add(targetZombie.transform.gameObject.transform); // guardamos posicion absoluta para que siempre mire al ultimo target absoluto
         Transform newpointtoinitial = targetZombie.initialpos;
         // creamos el perro
         GameObject newdogcontrol = GameObject.Instantiate(Resources.Load("Prefabs/dog"), newpos, Quaternion.identity) as GameObject;
@@ -3636,7 +3636,7 @@ public class AutoFireCS : MonoBehaviour
         newdoghumanocontrol.initialpos = newtarget; // inicial posicion que siga al target.
         // dog list para poder parar cuando cargamos los perros.
         mycreatemutantes.dogs_controls.Add(newdoghumanocontrol);
-        newdoghumanocontrol.waypoints_intermedios = lista_florida;
+        newdoghumanocontrol.waypoints_intermedios = lista_waypoints;
         newdoghumanocontrol.targetOfthePerson = newpointtoinitial; // target que vuelve a recoger el perro y le lleva a su origen
         newdoghumanocontrol.isActive = true;
     }

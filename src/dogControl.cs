@@ -12,13 +12,13 @@ public class dogControl : MonoBehaviour {
     public Animation doganimation;
     public bool isActive, irse;
     public Transform initialpos, targetOfthePerson;
-    private float old_anim_speed;
+    private float old_targetspeed;
     public List<Transform> waypoints_intermedios;
     /// <summary>
     /// Holds the squared distance to the current goal, waypoint or target, refreshed every active
     /// frame.
     /// </summary>
-    private float sqrDistmax = 10f;
+    private float sqrDist = 10f;
     //subida y bajada de suelo 
     private float posY;
     public LayerMask onlyRaycast;
@@ -56,7 +56,7 @@ public class dogControl : MonoBehaviour {
             float newdist1 = relativePoint1.sqrMagnitude;
             // Waypoints are consumed in list order; one counts as reached within sqrt(0.5), about
             // 0.71 units, of horizontal and vertical distance together.
-            sqrDistmax = newdist1;
+            sqrDist = newdist1;
             if (newdist1 < 0.5f)
             {
                 waypoints_intermedios.RemoveAt(0);
@@ -66,7 +66,7 @@ public class dogControl : MonoBehaviour {
         else{
             Vector3 relativePoint = (targetOfthePerson.position - tr.position);
             float newdist = relativePoint.sqrMagnitude;
-            sqrDistmax = newdist;
+            sqrDist = newdist;
             // The target counts as reached within sqrt(0.2), about 0.45 units; after that the null
             // check above keeps the dog still.
             if (newdist < 0.2f){
@@ -101,9 +101,8 @@ public class dogControl : MonoBehaviour {
 
     public void freeze_animation () {
         if (doganimation) {
-            // Stores the target speed, not the animation speed, so unfreeze can restore the run
-            // pace.
-            old_anim_speed = targetspeed;
+            // Kept so unfreeze can restore the run pace.
+            old_targetspeed = targetspeed;
             actualspeed = 0;
             doganimation.Stop();
             isActive = false;
@@ -112,8 +111,8 @@ public class dogControl : MonoBehaviour {
 
     public void unfreeze_animation(){
         if (doganimation) {
-            targetspeed = old_anim_speed;
-            actualspeed = old_anim_speed;
+            targetspeed = old_targetspeed;
+            actualspeed = old_targetspeed;
             isActive = true;
             doganimation.Play();
         }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 public class AppoxeeLauncher : MonoBehaviour {
 
-    static private Dictionary<string, int> mydictionary;
-
     #region unity function
 
     void Start() {

@@ -23,8 +23,6 @@ public class AppoxeeRewardUI : MonoBehaviour {
 	private bool m16free = false;
 	private bool firestormfree = false;
 
-    static private Dictionary<string, int> mydictionary;
-
 	// Use this for initialization
 	void Start () {
 		Debug.Log("OPEN APPOXEE REWARD");

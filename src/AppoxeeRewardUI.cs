@@ -36,13 +36,13 @@ public class AppoxeeRewardUI : MonoBehaviour {
 
 				// Both timed rewards end ten minutes from now, stored as seconds; the end time is
 				// saved so it survives a restart.
-				int tiempoM16 = (int)ConvertTime.convert_seconds(System.DateTime.Now.AddMinutes(10));
+				int tiempodoublecoins = (int)ConvertTime.convert_seconds(System.DateTime.Now.AddMinutes(10));
 
-				PlayerPrefs.SetInt("appoxeedouble_datefin", tiempoM16);
+				PlayerPrefs.SetInt("appoxeedouble_datefin", tiempodoublecoins);
 				// Coins are doubled at once, not when the window closes.
 				DeadHunter.multiplier_coins = 2;
 
-				this.installappoxee_date = tiempoM16;
+				this.installappoxee_date = tiempodoublecoins;
 				InvokeRepeating("counterdown", 0, 1);
 				
 			break;

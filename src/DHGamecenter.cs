@@ -169,8 +169,7 @@ public class DHGamecenter : MonoBehaviour {
             googleplayservices_obj.SetActive(false);
             // Picks the sign-in sprite for the current language, named "gsignin_" plus the
             // language code.
-            int spriteaux = login_googleplay_sprite.GetSpriteIdByName("gsignin_" + LoadLanguage.language);
-            login_googleplay_sprite.spriteId = spriteaux;
+            login_googleplay_sprite.spriteId = login_googleplay_sprite.GetSpriteIdByName("gsignin_" + LoadLanguage.language);
 		}
 	}
 
@@ -247,8 +246,7 @@ public class DHGamecenter : MonoBehaviour {
     }
 
 	void getPlayerInfo(){
-        GPGPlayerInfo aux = PlayGameServices.getLocalPlayerInfo();
-        name_text.text = aux.name;
+        name_text.text = PlayGameServices.getLocalPlayerInfo().name;
 		name_text.Commit();
 	}
 }

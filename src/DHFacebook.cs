@@ -1145,9 +1145,7 @@ public class DHFacebook : MonoBehaviour
 	/// </summary>
 	void check_player_request_dogs()
 	{
-		bool hasPlayerPrefs=EncryptedPlayerPrefs.HasKey("last_dog_date_request"+id_selected);
-		
-		if(hasPlayerPrefs){
+		if(EncryptedPlayerPrefs.HasKey("last_dog_date_request"+id_selected)){
 		lastdog_request_date=EncryptedPlayerPrefs.GetInt("last_dog_date_request"+id_selected)+DeadHunter.RequestOneDogEverySeconds;
 		}
 		else{

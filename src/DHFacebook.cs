@@ -890,14 +890,14 @@ public class DHFacebook : MonoBehaviour
 				int i=0;
 				if(appexit){
 				appexit.namesfromdogs=new List<string>();}
-				foreach(string requestid in dog_received_friendsnames)
+				foreach(string friendname in dog_received_friendsnames)
 				{
 				i++;
-				string unity_name=requestid +" "+LoadLanguage.gettext("send you a dog")+"!";
+				string dog_message=friendname +" "+LoadLanguage.gettext("send you a dog")+"!";
 				// segund is computed but not used.
 				int segund=i*DeadHunter.GetOneDogEverySeconds;
 					
-					if(appexit){appexit.namesfromdogs.Add(unity_name);}
+					if(appexit){appexit.namesfromdogs.Add(dog_message);}
 				}
 			}
 			break;

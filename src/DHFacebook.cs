@@ -788,13 +788,13 @@ public class DHFacebook : MonoBehaviour
 			
 			// Takes the larger of the stored and current counts, so the stored count never goes
 			// down and friends who leave and come back are not paid twice.
-			int onlynewfriends=Mathf.Max(fb_max_friends, FBParameters.userListScores.Count);
-			SaveLoadData.saveInt("maxfbfriends",onlynewfriends,false);
+			int new_max_friends=Mathf.Max(fb_max_friends, FBParameters.userListScores.Count);
+			SaveLoadData.saveInt("maxfbfriends",new_max_friends,false);
 			
 			// The payout is capped at max_friends_rewards friends. Example: 12 new friends with a
 			// cap of 10 pays 10 times money_for_each_fb_friend.
-			int onlynewfriends_testclamp=Mathf.Min(DeadHunter.max_friends_rewards, newfriends);
-			mycontrol.sumacoins(onlynewfriends_testclamp*DeadHunter.money_for_each_fb_friend);
+			int paid_newfriends=Mathf.Min(DeadHunter.max_friends_rewards, newfriends);
+			mycontrol.sumacoins(paid_newfriends*DeadHunter.money_for_each_fb_friend);
 			
 			newfriends=0;
 			ui_panel_newfriends.SetActive(false);

@@ -66,7 +66,7 @@ public class DHStorekit : UnityEngine.MonoBehaviour
         DeadHunter.is_ui_window_opened = true;
         this.preload = true;
         UnityEngine.Debug.Log("preload store");
-        if ((bool)obj)
+        if (obj)
         {
             this.pre_loader_obj = obj;
             obj.SetActive(false);
@@ -212,7 +212,7 @@ public class DHStorekit : UnityEngine.MonoBehaviour
         GoogleIAB.init(DeadHunter.iabbillingid);
         GoogleIAB.setAutoVerifySignatures(true);
         AutoFireCS autofire = UnityEngine.Object.FindObjectOfType<AutoFireCS>();
-        if ((bool)autofire)
+        if (autofire)
         {
             this.myfirecs = autofire;
             this.transform.position = new UnityEngine.Vector3(-412.62f, 14.27f, 50f);
@@ -356,7 +356,7 @@ public class DHStorekit : UnityEngine.MonoBehaviour
             }
             if (visible)
             {
-                UnityEngine.GameObject item_obj = UnityEngine.Object.Instantiate(this.item_to_show, this.item_template.transform.position + new UnityEngine.Vector3((float)(55 * position), 0f, 0f), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
+                UnityEngine.GameObject item_obj = UnityEngine.Object.Instantiate(this.item_to_show, this.item_template.transform.position + new UnityEngine.Vector3(55 * position, 0f, 0f), UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
                 position = position + 1;
                 item_obj.transform.parent = this.content_list;
                 item_obj.SetActive(true);
@@ -436,7 +436,7 @@ public class DHStorekit : UnityEngine.MonoBehaviour
         ui_consumibles[] consumibles = UnityEngine.Object.FindObjectsOfType<ui_consumibles>();
         foreach (ui_consumibles consumible in consumibles)
         {
-            if ((bool)consumible)
+            if (consumible)
             {
                 consumible.update_values();
             }
@@ -587,14 +587,14 @@ public class DHStorekit : UnityEngine.MonoBehaviour
                     DeadHunter.starterlastopportunidad = false;
                 }
                 this.gameObject.SetActive(false);
-                if ((bool)this.myfirecs)
+                if (this.myfirecs)
                 {
                     this.myfirecs.camaraUI.orthographicSize = this.oldortographicvalue;
                 }
                 if ((this.resetscene) && (UnityEngine.Application.loadedLevelName == "main"))
                 {
                     MenuControl menu = UnityEngine.Object.FindObjectOfType<MenuControl>();
-                    if ((bool)menu)
+                    if (menu)
                     {
                         menu.create_weapons();
                     }

@@ -224,7 +224,7 @@ public class DHStoreKit_Item : MonoBehaviour
 		case(int)STOREKIT_ITESM_TYPE.NODEFINED:
 			icon_money.SetActive (false);
 			icon_gold.SetActive (false);
-			((Component)item_text).gameObject.SetActive (false);
+			item_text.gameObject.SetActive (false);
 			break;
 		}
 		

@@ -91,7 +91,7 @@ public class DHStoreKit_PowerPack : MonoBehaviour
 		string[] aux_IAPProductsListID = new string[LoadIAP.IAPProductsListID.Count];
 
 		for (int j = 0; j < LoadIAP.IAPProductsListID.Count; j += 1) {
-			aux_IAPProductsListID [j] = (string)LoadIAP.IAPProductsListID [j];
+			aux_IAPProductsListID [j] = LoadIAP.IAPProductsListID [j];
 			Debug.Log ("GoogleIAB SKU:" + aux_IAPProductsListID [j]);
 		}
 

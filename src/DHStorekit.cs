@@ -240,11 +240,9 @@ public class DHStorekit : UnityEngine.MonoBehaviour
 
     private void update_value_money()
     {
-        System.String money_text = SaveLoadData.loadInt("money", 0) + System.String.Empty;
-        this.coins_text.text = money_text;
+        this.coins_text.text = SaveLoadData.loadInt("money", 0) + System.String.Empty;
         this.coins_text.Commit();
-        System.String gold_text = SaveLoadData.loadInt("gold", 0) + System.String.Empty;
-        this.golds_text.text = gold_text;
+        this.golds_text.text = SaveLoadData.loadInt("gold", 0) + System.String.Empty;
         this.golds_text.Commit();
         return;
     }

@@ -30,9 +30,8 @@ public class ui_offer_powerups : MonoBehaviour {
 		//random de arma
 		int[] wp_okpowerups = new int[]{12,13,14,16};
 		int rndww = Random.Range(0,wp_okpowerups.Length);
-		int q = wp_okpowerups[rndww];
 		
-		DeadHunter.shop_show_id_weapon = q;
+		DeadHunter.shop_show_id_weapon = wp_okpowerups[rndww];
 		Application.LoadLevel("tienda");
 	}
 	

@@ -54,11 +54,11 @@ public class ui_offer_powerups : MonoBehaviour {
 			go = Instantiate(Resources.Load("Prefabs/uiIAPurchases")) as GameObject;
 			go.name = "uiIAPurchases";
 		}
-		DHStorekit k = go.GetComponent<DHStorekit>();
-		if(k){
+		DHStorekit storekit = go.GetComponent<DHStorekit>();
+		if(storekit){
 			// Opens the store on page 3, creating the purchases object first if the scene does not
 			// have one.
-			k.pre_load_store(3,null);
+			storekit.pre_load_store(3,null);
 		}
 	}
 }

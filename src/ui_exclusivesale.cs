@@ -114,8 +114,8 @@ public class ui_exclusivesale : MonoBehaviour {
 		// The percent is taken from the label text, so it includes the "%" sign, e.g. "30%".
 		Metricas.flurry_logOfertaOneTime(Weapon.arma_name[id_arma_ofertada],textoporcentaje.text,"RechazadaDirecta",string.Empty);
 		if(DeadHunter.sendGA){
-			string mode_ = Weapon.arma_name[id_arma_ofertada] + "_" + textoporcentaje.text;
-			GameAnalyticsSDK.GA_Design.NewEvent("OfertaOneTime:"+Weapon.arma_name[id_arma_ofertada]+":RechazoDirecto:"+mode_);
+			string tienda_nombre_arma = Weapon.arma_name[id_arma_ofertada] + "_" + textoporcentaje.text;
+			GameAnalyticsSDK.GA_Design.NewEvent("OfertaOneTime:"+Weapon.arma_name[id_arma_ofertada]+":RechazoDirecto:"+tienda_nombre_arma);
 		}
 
 		Destroy(this.gameObject);

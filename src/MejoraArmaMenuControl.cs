@@ -349,7 +349,7 @@ public class MejoraArmaMenuControl : MonoBehaviour
 	void add_future_update(int futurestatus,string mejora)
 	{
 		int gettime = (int)ConvertTime.convert_seconds(System.DateTime.Now);
-		int timefuture = (+upgrade_time(futurestatus));
+		int timefuture = upgrade_time(futurestatus);
 
 		int timestampfuture = gettime + timefuture;
 

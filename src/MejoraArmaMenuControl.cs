@@ -371,9 +371,9 @@ public class MejoraArmaMenuControl : MonoBehaviour
 		
 		if(!DeadHunter.notif_id.Contains(idnotif)){
 
-			int asnd_time = time+(int)Time.realtimeSinceStartup;
+			int notif_time = time+(int)Time.realtimeSinceStartup;
 
-			DeadHunter.notif_upgrade_weapon.Add(asnd_time);
+			DeadHunter.notif_upgrade_weapon.Add(notif_time);
 			DeadHunter.notif_upgrade_mejoraname.Add(LoadLanguage.gettext( mejora ) );
 			DeadHunter.notif_upgrade_mejoraarmaname.Add(wname);
 			DeadHunter.notif_id.Add(idnotif);

@@ -26,8 +26,6 @@ public class MenuControl : MonoBehaviour
 
     public changeTextconditional texto_change;
 
-    static Dictionary<string, int> vd = null;
-
     public Transform calabaza;
 
     void Awake()

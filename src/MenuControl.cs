@@ -54,11 +54,11 @@ public class MenuControl : MonoBehaviour
             Weapon.id_arma_secundaria = SaveLoadData.loadInt("id_arma_secundaria", 1);
         }
        //arma principal (vs)
-        if ((bool)arma_primaria)
+        if (arma_primaria)
         { arma_primaria.SetActive(false); }
         
         //arma secundaria (vr)
-        if ((bool)arma_secundaria)
+        if (arma_secundaria)
         { arma_secundaria.SetActive(false); }
 
         //INSTANCIA ARMA PRIMARIA
@@ -68,7 +68,7 @@ public class MenuControl : MonoBehaviour
         // that are created here get registered in the pool under their prefab path.
         AllocateObjects aloptmp = GameObject.FindObjectOfType(typeof(AllocateObjects)) as AllocateObjects;
         bool primary_instanced_fromObjects = false;
-        if ((bool)aloptmp && aloptmp.allocate_weapons_name.Contains(prefab_name_ptmp))
+        if (aloptmp && aloptmp.allocate_weapons_name.Contains(prefab_name_ptmp))
         {
             int indextmp_overworld = aloptmp.allocate_weapons_name.IndexOf(prefab_name_ptmp);
             arma_primaria = aloptmp.allocate_weapons[indextmp_overworld];
@@ -87,7 +87,7 @@ public class MenuControl : MonoBehaviour
             arma_primaria = Instantiate(Resources.Load("Prefabs/" + Weapon.arma_prefab_name[Weapon.id_arma_primaria] + "_menu"), arma_pos_ref_Left.position, Quaternion.Euler(new Vector3(9, 223, 16))) as GameObject;
             arma_primaria.name = "Prefabs/" + Weapon.arma_prefab_name[Weapon.id_arma_primaria] + "_menu";
 
-            if ((bool)aloptmp)
+            if (aloptmp)
             {
                 aloptmp.addobject(arma_primaria, prefab_name_ptmp);
             }
@@ -100,7 +100,7 @@ public class MenuControl : MonoBehaviour
         //INSTANCIA ARMA SECUNDARIA
         String prefab_name_stmp = "Prefabs/" + Weapon.arma_prefab_name[Weapon.id_arma_secundaria] + "_menu";
         bool secondary_instanced_fromObjects = false;
-        if ((bool)aloptmp && aloptmp.allocate_weapons_name.Contains(prefab_name_stmp))
+        if (aloptmp && aloptmp.allocate_weapons_name.Contains(prefab_name_stmp))
         {
             int indextmp_overworld = aloptmp.allocate_weapons_name.IndexOf(prefab_name_stmp);
             arma_secundaria = aloptmp.allocate_weapons[indextmp_overworld];
@@ -119,7 +119,7 @@ public class MenuControl : MonoBehaviour
             arma_secundaria = Instantiate(Resources.Load("Prefabs/" + Weapon.arma_prefab_name[Weapon.id_arma_secundaria] + "_menu"), arma_pos_ref_Right.position, Quaternion.Euler(new Vector3(9, 223, 16))) as GameObject;
             arma_secundaria.name = "Prefabs/" + Weapon.arma_prefab_name[Weapon.id_arma_secundaria] + "_menu";
 
-            if ((bool)aloptmp)
+            if (aloptmp)
             {
                 aloptmp.addobject(arma_secundaria, prefab_name_stmp);
             }
@@ -139,7 +139,7 @@ public class MenuControl : MonoBehaviour
         updateWeaponTexts();
 
 
-        if ((bool)calabaza)
+        if (calabaza)
         {
             // The decoration is parented to the primary weapon model so it moves and spins with
             // it. Its local position, scale and rotation are fixed for that parent.
@@ -398,7 +398,7 @@ public class MenuControl : MonoBehaviour
                 GameObject MODE_TUTORIAL = Instantiate(Resources.Load("Prefabs/MODE_TUTORIAL")) as GameObject;
                 MODE_TUTORIAL.name = "MODE_TUTORIAL";
                 ModeTutorial MODE_TUTORIAL_script = MODE_TUTORIAL.GetComponent<ModeTutorial>();
-                if ((bool)MODE_TUTORIAL_script)
+                if (MODE_TUTORIAL_script)
                 {
                     MODE_TUTORIAL_script.ActivarTutorialMenu(show_mode_tutorial);
                 }
@@ -922,7 +922,7 @@ public class MenuControl : MonoBehaviour
             ui_store.name = "uiIAPurchases";
         }
         DHStorekit uiStorekit = ui_store.GetComponent<DHStorekit>();
-        if ((bool)uiStorekit)
+        if (uiStorekit)
             uiStorekit.pre_load_store(3, null);
     }
 

@@ -496,19 +496,19 @@ public class ui_resultado : MonoBehaviour {
 				// twice.
 				int moneyfinal = SaveLoadData.loadInt("money" , 0) + totalmoney;
 				if (DeadHunter.iscompleted) {
-						GA_Design.NewEvent("MisionFinish:"+missionname_+":win:Oro", (float)SaveLoadData.loadInt("gold", 0));
-						GA_Design.NewEvent("MisionFinish:"+missionname_+":win:Billetes", (float)(moneyfinal));
+						GA_Design.NewEvent("MisionFinish:"+missionname_+":win:Oro", SaveLoadData.loadInt("gold", 0));
+						GA_Design.NewEvent("MisionFinish:"+missionname_+":win:Billetes", moneyfinal);
 						
 						GA_Design.NewEvent("MisionFinishedOnDay:byMission:"+missionname_+":dayCompleted"+DeadHunter.actualday);
 						GA_Design.NewEvent("MisionFinishedOnDay:byday:"+ DeadHunter.actualday +":"+missionname_);
 						
 				} else {
 					if (DeadHunter.has_disparado_humano) {
-						GA_Design.NewEvent("MisionFinish:"+missionname_+":lose:humanshot:"+DeadHunter.ultimo_humanodisparado+":Oro", (float)SaveLoadData.loadInt("gold", 0));
-						GA_Design.NewEvent("MisionFinish:"+missionname_+":lose:humanshot:"+DeadHunter.ultimo_humanodisparado+":Billetes", (float)(moneyfinal));
+						GA_Design.NewEvent("MisionFinish:"+missionname_+":lose:humanshot:"+DeadHunter.ultimo_humanodisparado+":Oro", SaveLoadData.loadInt("gold", 0));
+						GA_Design.NewEvent("MisionFinish:"+missionname_+":lose:humanshot:"+DeadHunter.ultimo_humanodisparado+":Billetes", moneyfinal);
 					}else{
-						GA_Design.NewEvent("MisionFinish:"+missionname_+":lose:humanbitted:"+DeadHunter.ultimo_zombie+":Oro", (float)SaveLoadData.loadInt("gold", 0));
-						GA_Design.NewEvent("MisionFinish:"+missionname_+":lose:humanbitted:"+DeadHunter.ultimo_zombie+":Billetes", (float)(moneyfinal));
+						GA_Design.NewEvent("MisionFinish:"+missionname_+":lose:humanbitted:"+DeadHunter.ultimo_zombie+":Oro", SaveLoadData.loadInt("gold", 0));
+						GA_Design.NewEvent("MisionFinish:"+missionname_+":lose:humanbitted:"+DeadHunter.ultimo_zombie+":Billetes", moneyfinal);
 					}
 				}
 			}

@@ -333,7 +333,7 @@ public class LoadMission : MonoBehaviour
 				{
 					
 					string asseturlstring = "mission_" + selectedmap +"_"+ 1 + "_"+i;
-					TextAsset assetTextAsset =  (TextAsset)assetBundle.Load(asseturlstring,  typeof(TextAsset)) as TextAsset;
+					TextAsset assetTextAsset =  (TextAsset)assetBundle.Load(asseturlstring,  typeof(TextAsset));
 					if(assetTextAsset)
 					{
 						Debug.Log("encontrado Asset Bundle Mision:"+asseturlstring);
@@ -368,7 +368,7 @@ public class LoadMission : MonoBehaviour
 				if(assetBundle && DeadHunter.FirstLoadFromAssetBundle)
 				{				
 					string asseturlstring = "mission_" + selectedmap +"_"+ 2 + "_"+i;
-					asset2 =  (TextAsset)assetBundle.Load(asseturlstring,  typeof(TextAsset)) as TextAsset;
+					asset2 =  (TextAsset)assetBundle.Load(asseturlstring,  typeof(TextAsset));
 					if(asset2)
 					{
 						Debug.Log("encontrado Asset Bundle Mision:"+asseturlstring);
@@ -521,7 +521,7 @@ public class LoadMission : MonoBehaviour
 		if(assetBundle && DeadHunter.FirstLoadFromAssetBundle)
 		{	
 			string asseturlstring = "mission_" + region +"_"+ typemission + "_"+numberofmision;
-			TextAsset assetTextAsset =  (TextAsset)assetBundle.Load(asseturlstring,  typeof(TextAsset)) as TextAsset;
+			TextAsset assetTextAsset =  (TextAsset)assetBundle.Load(asseturlstring,  typeof(TextAsset));
 			if(assetTextAsset)
 			{		
 				Debug.Log("tipo3_mision_secundaria, CACHE ASSET BUNDLE:"+asseturlstring);
@@ -640,7 +640,7 @@ public class LoadMission : MonoBehaviour
 					if(assetBundle && DeadHunter.FirstLoadFromAssetBundle)
 					{	
 						string asseturlstring = "mission_" + region +"_"+ typemission + "_"+numberofmision;
-						TextAsset assetTextAsset =  (TextAsset)assetBundle.Load(asseturlstring,  typeof(TextAsset)) as TextAsset;
+						TextAsset assetTextAsset =  (TextAsset)assetBundle.Load(asseturlstring,  typeof(TextAsset));
 						if(assetTextAsset)
 						{								
 							bool textchecked = checkmission(assetTextAsset.text);

@@ -104,7 +104,7 @@ public class ui_download_level : MonoBehaviour {
 			return;
 		}
 		if(ServerMaps.local_map_selected.hasZombiesBlocked && !playertester){
-			string tmparmasdesbloqueadas="";
+			string tmpzombiesbloqueados="";
 			foreach (int idarm in ServerMaps.local_map_selected.superzombies_included){
 				if(!ServerMaps.superzombies_permitted.Contains(idarm)){
 
@@ -112,14 +112,14 @@ public class ui_download_level : MonoBehaviour {
 					// Ids missing from the list give -1 and are not named.
 					if(indexw!=-1){
 						string namew = ServerMaps.list_zombies_names[indexw];
-						tmparmasdesbloqueadas+=namew+" ";
+						tmpzombiesbloqueados+=namew+" ";
 						Debug.Log("zombies bloqueados:"+namew);
 					}
 					
 				}
 			}
 			reload_mainscene=true;
-			ui_downloading_text.text = LoadLanguage.gettext("CONTAINS A SUPERZOMBIE LOCKED")+":"+tmparmasdesbloqueadas;
+			ui_downloading_text.text = LoadLanguage.gettext("CONTAINS A SUPERZOMBIE LOCKED")+":"+tmpzombiesbloqueados;
 			ui_downloading_text.Commit();
 			isdownloading=false;
 			return;

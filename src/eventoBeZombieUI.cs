@@ -96,11 +96,10 @@ public class eventoBeZombieUI : MonoBehaviour {
         if (delta < neededTime){
             masterRem.SetActive(true);
             float diferenceInSeconds = (neededTime-delta);
-            // Despite the names, "hours" holds minutes and "minutes" holds seconds: 200 s left
-            // shows "3' 20s".
-            int hours = Mathf.FloorToInt(diferenceInSeconds / 60);
-            int minutes = Mathf.FloorToInt(diferenceInSeconds - (hours*60));
-            remembertext.text = LoadLanguage.gettext("PLAY AS A ZOMBIE EVERY 4 HOURS") + " ( " + hours + "' " + minutes + "s "+LoadLanguage.gettext("LEFT")+" )";
+            // 200 s left shows "3' 20s".
+            int minutes = Mathf.FloorToInt(diferenceInSeconds / 60);
+            int seconds = Mathf.FloorToInt(diferenceInSeconds - (minutes*60));
+            remembertext.text = LoadLanguage.gettext("PLAY AS A ZOMBIE EVERY 4 HOURS") + " ( " + minutes + "' " + seconds + "s "+LoadLanguage.gettext("LEFT")+" )";
             remembertext.Commit();
 
         }

@@ -65,8 +65,8 @@ public class ControlPause : MonoBehaviour {
         StartCoroutine(press_android_to_false());
     }
     void start2() {
-        GameObject auxv = (GameObject)Instantiate(myautofire.zombies_uipanel_obj, posref.position, Quaternion.identity);
-        auxv.transform.parent = posref;
+        GameObject zombiespanel = (GameObject)Instantiate(myautofire.zombies_uipanel_obj, posref.position, Quaternion.identity);
+        zombiespanel.transform.parent = posref;
         Time.timeScale = 0f;
     }
     /// <summary>

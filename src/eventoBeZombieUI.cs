@@ -37,9 +37,9 @@ public class eventoBeZombieUI : MonoBehaviour {
         
         // The popup runs only when the "eventoBeZombie" flag is 1 and a last-play time is stored;
         // otherwise both panels stay hidden.
-        int lasteventobool = PlayerPrefs.GetInt("eventoBeZombie", 0);
+        int eventobool = PlayerPrefs.GetInt("eventoBeZombie", 0);
 
-        if (lasteventobool != 1)
+        if (eventobool != 1)
         {
             return;
         }

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The mission result screen: each job from the start through a mission played to its end, then its rules.
+// The mission result screen: from the start through a mission played to its end, then its rules.
 public class ResultTests
 {
 	// Second start, then the mission tapped in the missions scene (a heart spent); map 0: the menu.

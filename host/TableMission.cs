@@ -29,9 +29,8 @@ public static partial class Table
 			return go;
 		};
 		foreach (string n in new[] { "bulletline", "DH_flecha", "bloodsplatter", "concretesplatter", "glassplatter", "explosionFX" }) {
-			string nombre = n;
 			Engine.Prefabs["Prefabs/" + n] = () => {
-				GameObject go = new GameObject(nombre);
+				GameObject go = new GameObject(n);
 				go.AddComponent<AutoDestruction>().timetodestroy = 2f;
 				return go;
 			};

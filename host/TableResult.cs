@@ -9,9 +9,8 @@ public static partial class Table
 		Engine.Prefabs["Prefabs/UIUpperMenu"] = UpperMenu;
 		Engine.Prefabs["Prefabs/UIFinalGame"] = FinalGame;
 		foreach (string n in new[] { "ui_offer_powerups", "ui_offer_powerups_spankys", "ui_offer_powerups_bullets" }) {
-			string nombre = n;
 			Engine.Prefabs["Prefabs/" + n] = () => {
-				GameObject go = Obj(nombre);
+				GameObject go = Obj(n);
 				Add<ui_offer_powerups>(go);
 				Done();
 				return go;

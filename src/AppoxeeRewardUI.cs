@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using System;
 
 public class AppoxeeRewardUI : MonoBehaviour {
